@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ScrollBehaviour : MonoBehaviour {
+
+	public int materialIndex = 0;
+
+	public Vector2 uvAnimationRate = new Vector2( 1.0f, 0.0f );
+
+	public string textureName = "_MainTex";
+ 
+	Vector2 uvOffset = Vector2.zero;
+
+	void LateUpdate() 
+	{
+		// The offset keeps advancing even while the renderer is disabled, at uvAnimationRate UV
+		// units per second.
+		uvOffset += ( uvAnimationRate * Time.deltaTime );
+		if (renderer.enabled) 
+		{
+			renderer.materials[ materialIndex ].SetTextureOffset( textureName, uvOffset );
+		}
+	}
+}
