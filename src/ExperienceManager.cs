@@ -160,6 +160,7 @@ public class ExperienceManager : MonoBehaviour {
                 if(currentExpLevel < totalExpLevels && (currentExpPoints - expNeeded ) >= 0)
                 {
                     currentExpLevel++;
+                    checkAnimalUnlock();
                     // No ad on the first level-up, only from level 2 on.
                     if (currentExpLevel > 1)
                     {

@@ -126,6 +126,7 @@ public class FamilyMenuListener : MonoBehaviour {
 						// The first purchase unlocks the family: the base drops to 50, the
 						// description and bars appear, and the unlock label hides.
 						Constants.Family1AddPrice = 50;
+						UserPrefs.supportAnimal1 = true;
 						family1LabelDescription.gameObject.SetActive(true);
 						family1Bars.SetActive(true);
 						family1UnlockLabel.gameObject.SetActive(false);
@@ -163,6 +164,7 @@ public class FamilyMenuListener : MonoBehaviour {
 					if (UserPrefs.Family2Counter == 0)
 					{
 						Constants.Family2AddPrice = 50;
+						UserPrefs.supportAnimal2 = true;
 						family2LabelDescription.gameObject.SetActive(true);
 						family2Bars.SetActive(true);
 						family2UnlockLabel.gameObject.SetActive(false);

@@ -168,10 +168,12 @@ public class GameManager : SingeltonBase<GameManager> {
 		public void PurchasePackage(string package) {
 			Debug.LogError("Purchasing coins");
 			SingeltonBase<GAManager>.Instance.LogDesignEvent("Store:IAP:Try:"+ GetPackagePrice(package));
+			StoreManager.Instance.Purchase(package);
 		}
 
 
 	public void Restore(){
+		StoreManager.Instance.Restore();
 	}
 
 	public void AddCoins(int coins)

@@ -1,0 +1,89 @@
+// The start: plays the game in a terminal. Builds the scenes, loads the menu, then runs the
+// commands read from standard input, 50 frames a second (see Help).
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Program {
+	const string Help = @"commands (the game runs only while a command runs, at least one frame each):
+  click NAME      tap the active object NAME
+  press NAME      finger down on NAME; release NAME: finger up
+  touch X Y       first finger down, or moved, at screen pixel X Y (origin bottom left; drag up
+                  to walk forward, down to walk back, sideways to turn); lift: finger up
+  key K           key K goes down (k: screenshot)
+  state NAME      GameManager.ChangeState(GameState.NAME)
+  wait S          run the game for S seconds
+  show            print the screen (bearing: degrees right of the badger's heading)
+  help, quit
+options: --save DIR (or GAME_SAVE=DIR) keeps the saved game in DIR (default: save)";
+
+	public static int Main (string[] args) {
+		int i = Array.IndexOf (args, "--save");
+		string save = i >= 0 && i + 1 < args.Length ? args[i + 1] : Environment.GetEnvironmentVariable ("GAME_SAVE");
+		EngineHost.PersistentDataPath = string.IsNullOrEmpty (save) ? "save" : save;
+		Scenes.Register ();
+		EngineHost.LoadScene ("MenuScene");
+		EngineHost.Run (0.1f);
+		string line;
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine ()) != null) {
+			string[] w = line.Trim ().Split (' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith ("#"))
+				continue;
+			string arg = w.Length > 1 ? w[1].Trim () : "";
+			float seconds = EngineHost.FrameTime;
+			try {
+			switch (w[0]) {
+			case "click":
+			case "press":
+			case "release":
+				GameObject go = EngineHost.SceneObjects.LastOrDefault (g => g.name == arg && g.activeInHierarchy);
+				if (go == null)
+					Console.WriteLine ("no active object " + arg);
+				else if (w[0] == "release")
+					// As the touch camera does, the finger up goes to the pressed object even if its collider went off.
+					go.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				else if (!(w[0] == "click" ? EngineHost.Click (go) : EngineHost.Press (go, true)))
+					Console.WriteLine ("nothing sent: " + arg + " is off");
+				break;
+			case "touch":
+				string[] xy = arg.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+				EngineHost.Touch (Number (xy[0]), Number (xy[1]));
+				break;
+			case "lift":
+				EngineHost.Lift ();
+				break;
+			case "key":
+				EngineHost.KeyDown (arg);
+				break;
+			case "state":
+				SingeltonBase<GameManager>.Instance.ChangeState (Enum.Parse<GameManager.GameState> (arg, true));
+				break;
+			case "wait":
+				seconds = Math.Max (seconds, Number (arg));
+				break;
+			case "show":
+				Console.Write (Show.Screen ());
+				break;
+			case "help":
+				Console.WriteLine (Help);
+				break;
+			case "quit":
+				return 0;
+			default:
+				Console.WriteLine ("unknown command: " + w[0] + " (try help)");
+				continue;
+			}
+			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) {
+				Console.WriteLine ("bad command: " + line.Trim ());
+				continue;
+			}
+			EngineHost.Run (seconds);
+		}
+		return 0;
+	}
+
+	static float Number (string s) {
+		return float.Parse (s, CultureInfo.InvariantCulture);
+	}
+}
