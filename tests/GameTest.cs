@@ -11,23 +11,24 @@ using Xunit;
 
 public abstract class GameTest : IDisposable {
 	protected readonly StringWriter device = new StringWriter ();
+	readonly StringWriter log = new StringWriter ();
+	readonly TextWriter error = Console.Error;
 	protected readonly string saveFolder = Path.Combine (Path.GetTempPath (), "game-test-" + Guid.NewGuid ().ToString ("N"));
 
 	protected GameTest () {
-		EngineHost.Reset ();
+		Console.SetError (log);
 		EngineHost.Output = device;
-		EngineHost.PersistentDataPath = saveFolder;
-		UserPrefs.Load ();
-		Scenes.Register ();
-		EngineHost.LoadScene ("MenuScene");
-		EngineHost.Run (0.1f);
+		Restart ();
 	}
 
+	// A script that threw is logged and the frame goes on, as in the engine: that fails the test.
 	public void Dispose () {
 		EngineHost.Reset ();
 		EngineHost.Output = null;
+		Console.SetError (error);
 		if (Directory.Exists (saveFolder))
 			Directory.Delete (saveFolder, true);
+		Assert.DoesNotContain ("Exception", log.ToString ());
 	}
 
 	// Starts again on the same save folder, as a new run of the program would.
