@@ -28,59 +28,60 @@ options: --save DIR (or GAME_SAVE=DIR) keeps the saved game in DIR (default: sav
 		string line;
 		while (!EngineHost.QuitRequested && (line = Console.ReadLine ()) != null) {
 			string[] w = line.Trim ().Split (' ', 2, StringSplitOptions.RemoveEmptyEntries);
-			if (w.Length == 0 || w[0].StartsWith ("#"))
+			if (w.Length == 0)
 				continue;
-			string arg = w.Length > 1 ? w[1].Trim () : "";
-			float seconds = EngineHost.FrameTime;
+			if (w[0] == "quit")
+				break;
+			float seconds;
 			try {
-			switch (w[0]) {
-			case "click":
-			case "press":
-			case "release":
-				GameObject go = EngineHost.SceneObjects.LastOrDefault (g => g.name == arg && g.activeInHierarchy);
-				if (go == null)
-					Console.WriteLine ("no active object " + arg);
-				else if (w[0] == "release")
-					// As the touch camera does, the finger up goes to the pressed object even if its collider went off.
-					go.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
-				else if (!(w[0] == "click" ? EngineHost.Click (go) : EngineHost.Press (go, true)))
-					Console.WriteLine ("nothing sent: " + arg + " is off");
-				break;
-			case "touch":
-				string[] xy = arg.Split (' ', StringSplitOptions.RemoveEmptyEntries);
-				EngineHost.Touch (Number (xy[0]), Number (xy[1]));
-				break;
-			case "lift":
-				EngineHost.Lift ();
-				break;
-			case "key":
-				EngineHost.KeyDown (arg);
-				break;
-			case "state":
-				SingeltonBase<GameManager>.Instance.ChangeState (Enum.Parse<GameManager.GameState> (arg, true));
-				break;
-			case "wait":
-				seconds = Math.Max (seconds, Number (arg));
-				break;
-			case "show":
-				Console.Write (Show.Screen ());
-				break;
-			case "help":
-				Console.WriteLine (Help);
-				break;
-			case "quit":
-				return 0;
-			default:
-				Console.WriteLine ("unknown command: " + w[0] + " (try help)");
-				continue;
-			}
+				seconds = Command (w[0], w.Length > 1 ? w[1].Trim () : "");
 			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) {
-				Console.WriteLine ("bad command: " + line.Trim ());
+				Console.WriteLine ("bad command: " + line.Trim () + " (try help)");
 				continue;
 			}
-			EngineHost.Run (seconds);
+			EngineHost.Run (Math.Max (seconds, EngineHost.FrameTime));
 		}
 		return 0;
+	}
+
+	// Runs one command; returns how long the game runs after it.
+	static float Command (string command, string arg) {
+		switch (command) {
+		case "click":
+		case "press":
+		case "release":
+			GameObject go = EngineHost.SceneObjects.LastOrDefault (g => g.name == arg && g.activeInHierarchy);
+			if (go == null)
+				Console.WriteLine ("no active object " + arg);
+			else if (command == "release")
+				// As the touch camera does, the finger up reaches the pressed object even if its collider went off.
+				go.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			else if (!(command == "click" ? EngineHost.Click (go) : EngineHost.Press (go, true)))
+				Console.WriteLine ("nothing sent: the collider of " + arg + " is off");
+			return 0f;
+		case "touch":
+			string[] xy = arg.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+			EngineHost.Touch (Number (xy[0]), Number (xy[1]));
+			return 0f;
+		case "lift":
+			EngineHost.Lift ();
+			return 0f;
+		case "key":
+			EngineHost.KeyDown (arg);
+			return 0f;
+		case "state":
+			SingeltonBase<GameManager>.Instance.ChangeState (Enum.Parse<GameManager.GameState> (arg, true));
+			return 0f;
+		case "wait":
+			return Number (arg);
+		case "show":
+			Console.Write (Show.Screen ());
+			return 0f;
+		case "help":
+			Console.WriteLine (Help);
+			return 0f;
+		}
+		throw new ArgumentException (command);
 	}
 
 	static float Number (string s) {

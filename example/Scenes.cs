@@ -143,7 +143,9 @@ public static class Scenes {
 				go.AddComponent<DestroyPaticles> ();
 			EngineHost.RegisterPrefab (fx, go);
 		}
-		EngineHost.RegisterPrefab ("Single Joystick", Root ("Single Joystick", "Single Joystick"));
+		GameObject stick = Root ("Single Joystick", "Single Joystick");
+		stick.AddComponent<UISprite> ().spriteName = "joystick";
+		EngineHost.RegisterPrefab ("Single Joystick", stick);
 		GameObject background = Root ("Background");
 		background.AddComponent<UIPanel> ();
 		EngineHost.RegisterPrefab ("SubMenus/Background", background);
