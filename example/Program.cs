@@ -16,12 +16,14 @@ public static class Program {
   wait S          run the game for S seconds
   show            print the screen (bearing: degrees right of the badger's heading)
   help, quit
-options: --save DIR (or GAME_SAVE=DIR) keeps the saved game in DIR (default: save)";
+options: --save DIR (or GAME_SAVE=DIR) keeps the saved game in DIR (default: save);
+  --amazon plays the Amazon build (no analytics, the Amazon store address)";
 
 	public static int Main (string[] args) {
 		int i = Array.IndexOf (args, "--save");
 		string save = i >= 0 && i + 1 < args.Length ? args[i + 1] : Environment.GetEnvironmentVariable ("GAME_SAVE");
 		EngineHost.PersistentDataPath = string.IsNullOrEmpty (save) ? "save" : save;
+		UserPrefs.isAmazonBuild = Array.IndexOf (args, "--amazon") >= 0;
 		Scenes.Register ();
 		EngineHost.LoadScene ("MenuScene");
 		EngineHost.Run (0.1f);

@@ -121,6 +121,9 @@ public class FamilyMenuListener : MonoBehaviour {
 				if( UserPrefs.totalCoins >=  (Constants.Family1AddPrice + (10 * UserPrefs.Family1Counter)) && UserPrefs.Family1Counter < 10)
 				{
 					// Deduct coins and update the counter
+					// Deducts the price shown (200 to unlock) using the counter before it is raised;
+					// the new counter then names the bar to fill.
+					UserPrefs.totalCoins = UserPrefs.totalCoins - (Constants.Family1AddPrice + (10 * UserPrefs.Family1Counter));
 					if (UserPrefs.Family1Counter == 0)
 					{
 						// The first purchase unlocks the family: the base drops to 50, the
@@ -132,9 +135,6 @@ public class FamilyMenuListener : MonoBehaviour {
 						family1UnlockLabel.gameObject.SetActive(false);
 					}
 					SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu::Family::Family1Updated");
-					// Deducts using the counter before it is raised; the new counter then names
-					// the bar to fill.
-					UserPrefs.totalCoins = UserPrefs.totalCoins - (Constants.Family1AddPrice + (10 * UserPrefs.Family1Counter));
 					UserPrefs.Family1Counter++;
 					UserPrefs.Save();
 					
@@ -161,6 +161,7 @@ public class FamilyMenuListener : MonoBehaviour {
 				if( UserPrefs.totalCoins >=  (Constants.Family2AddPrice  + (10 * UserPrefs.Family2Counter)) && UserPrefs.Family2Counter < 10)
 				{
 					// Deduct coins and update the counter
+					UserPrefs.totalCoins = UserPrefs.totalCoins - (Constants.Family2AddPrice  + (10 * UserPrefs.Family2Counter));
 					if (UserPrefs.Family2Counter == 0)
 					{
 						Constants.Family2AddPrice = 50;
@@ -170,7 +171,6 @@ public class FamilyMenuListener : MonoBehaviour {
 						family2UnlockLabel.gameObject.SetActive(false);
 					}
 					SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu::Family::Family2Updated");
-					UserPrefs.totalCoins = UserPrefs.totalCoins - (Constants.Family2AddPrice  + (10 * UserPrefs.Family2Counter));
 					UserPrefs.Family2Counter++;
 					UserPrefs.Save();
 					

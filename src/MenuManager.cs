@@ -21,6 +21,12 @@ public class MenuManager : SingeltonBase<MenuManager> {
 		StartMenu ();
 	}
 
+	// The family and animal unlock purchases spend coins while the main menu shows them.
+	void Update () {
+		if (coinsLabel)
+			coinsLabel.text = UserPrefs.totalCoins.ToString ();
+	}
+
 	public void StartMenu () {
 		mainMenu.SetActive (true);
 		coinsLabel.text = UserPrefs.totalCoins.ToString ();

@@ -49,6 +49,7 @@ public class RateUsContoller : MonoBehaviour
             Application.OpenURL("market://details?id=com.example.honeybadger.simulator");
         }
         UserPrefs.isRatesUS = true;
+        UserPrefs.Save();
         Destroy(GameObject.FindGameObjectWithTag("RateUs"));
         Resources.UnloadUnusedAssets();
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELCOMPLETE);

@@ -11,12 +11,13 @@ public class SoundManager : SingeltonBase<SoundManager> {
 		base.Awake ();
 		effects = gameObject.AddComponent<AudioSource> ();
 		music = gameObject.AddComponent<AudioSource> ();
+		// Set here, so that a mute asked for before Start holds.
+		music.mute = !UserPrefs.isMusic;
 	}
 
 	void Start () {
 		music.clip = Clip ("Music");
 		music.loop = true;
-		music.mute = !UserPrefs.isMusic;
 		music.Play ();
 	}
 

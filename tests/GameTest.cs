@@ -11,7 +11,7 @@ using Xunit;
 
 public abstract class GameTest : IDisposable {
 	protected readonly StringWriter device = new StringWriter ();
-	readonly StringWriter log = new StringWriter ();
+	protected readonly StringWriter log = new StringWriter ();
 	readonly TextWriter error = Console.Error;
 	protected readonly string saveFolder = Path.Combine (Path.GetTempPath (), "game-test-" + Guid.NewGuid ().ToString ("N"));
 
@@ -34,6 +34,9 @@ public abstract class GameTest : IDisposable {
 	// Starts again on the same save folder, as a new run of the program would.
 	protected void Restart () {
 		EngineHost.Reset ();
+		// A new run reads the save file again: the prefs stand-in reloads when the folder changes.
+		EngineHost.PersistentDataPath = saveFolder + "-none";
+		PreviewLabs.PlayerPrefs.GetInt ("");
 		EngineHost.PersistentDataPath = saveFolder;
 		UserPrefs.Load ();
 		Scenes.Register ();
