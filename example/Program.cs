@@ -11,7 +11,7 @@ public static class Program {
   press NAME      finger down on NAME; release NAME: finger up
   touch X Y       first finger down, or moved, at screen pixel X Y (origin bottom left; drag up
                   to walk forward, down to walk back, sideways to turn); lift: finger up
-  key K           key K goes down (k: screenshot)
+  key K           key K goes down (k: screenshot, into Data/Desktop in the save folder)
   state NAME      GameManager.ChangeState(GameState.NAME)
   wait S          run the game for S seconds
   show            print the screen (bearing: degrees right of the badger's heading)

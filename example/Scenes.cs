@@ -397,8 +397,7 @@ public static class Scenes {
 		(unlock.Elephant = world["Elephant"]).SetActive (false);
 		(unlock.Snake = world["Anaconda"]).SetActive (false);
 		(unlock.Rhino = world["Rhino"]).SetActive (false);
-		world["Lion"].AddComponent<TargetDirection> ();
-		At (Make ("EatTarget", "eat", null), -14f, 26f);
+		At (Make ("EatTarget", "eat", null, typeof (TargetDirection)), -14f, 26f);
 
 		foreach (var (x, z) in new[] { (-5f, -9f), (6f, -12f), (0f, -4f) })
 			Sphere (At (Make ("Burrow", "Burrow", null), x, z), 1f, true).AddComponent<BurrowsHandler> ().digBtn = digButton;

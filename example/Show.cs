@@ -38,7 +38,27 @@ public static class Show {
 			Vector3 d = g.transform.position - b.position;
 			s.AppendFormat ("  {0} {1:F1} m, bearing {2:F0}{3}\n", g.name, d.magnitude, Mathf.DeltaAngle (b.eulerAngles.y, Mathf.Atan2 (d.x, d.z) * Mathf.Rad2Deg), Health (g));
 		}
+		Line (s, "world", string.Join (", ", EngineHost.SceneObjects.Where (g => g.activeInHierarchy && g.layer != 5 && Vector3.Distance (g.transform.position, b.position) < 20f)
+			.Select (World).Where (t => t != null)));
 		return s.ToString ();
+	}
+
+	// What a world behaviour near the badger shows: where it turns, its texture's offset, whether
+	// it is shown or emits, its text's alpha; spent effects and splats still there.
+	static string World (GameObject g) {
+		if (g.GetComponent<LookAtBehaviour> () || g.GetComponent<LookAtCameraBehaviour> () || g.GetComponent<RotateBehaviour> ())
+			return g.name + " heading " + g.transform.eulerAngles.y.ToString ("F0");
+		if (g.GetComponent<ScrollBehaviour> ())
+			return g.name + " texture offset " + g.GetComponent<Renderer> ().material.GetTextureOffset ("_MainTex").x.ToString ("F1");
+		if (g.GetComponent<HighlightCircleController> ())
+			return g.name + (g.GetComponent<Renderer> ().enabled ? " shown" : " hidden");
+		if (g.GetComponent<BeeSwarmEffect> ())
+			return g.name + (g.GetComponent<ParticleSystem> ().enableEmission ? " emitting" : " still") + " turned " + g.transform.eulerAngles.y.ToString ("F0");
+		if (g.GetComponent<fadeOutText> ())
+			return g.name + " alpha " + g.GetComponent<Renderer> ().material.color.a.ToString ("F2");
+		if (g.name.EndsWith ("(Clone)") && (g.GetComponent<ParticleSystem> () || g.GetComponent<SplatDestroy> ()))
+			return g.name;
+		return null;
 	}
 
 	static void Line (StringBuilder s, string title, string text) {

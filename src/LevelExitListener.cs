@@ -37,6 +37,7 @@ public class LevelExitListener : MonoBehaviour {
 			Resources.UnloadUnusedAssets();
 			// Scene names must match scenes in the build settings.
 			Application.LoadLevel("Test1 HB");
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
 			
 		} else if (name.Equals("btnMenu")){
 			GameObject resetbtn = GameObject.FindGameObjectWithTag("resetbtn");

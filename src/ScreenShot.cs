@@ -24,7 +24,7 @@ public class ScreenShot : MonoBehaviour {
 		yield return 0;
 		
 		byte[] bytes = texture.EncodeToPNG();
-		System.IO.File.WriteAllBytes(Application.dataPath+"Desktop/testscreen-"+count+".png", bytes);
+		System.IO.File.WriteAllBytes(Application.dataPath+"/Desktop/testscreen-"+count+".png", bytes);
 		count++;
 		DestroyObject(texture);
 	}

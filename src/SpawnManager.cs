@@ -45,6 +45,7 @@ public class SpawnManager : MonoBehaviour
 	}
 	public void saveAnimalTransform (PreyBO animal)
 	{
+		tempObject = new PreyBO ();
 		tempObject.animalID = animal.animalID;
 		tempObject.animalPosition = animal.animalPosition;
 		tempObject.animalRotation = animal.animalRotation;

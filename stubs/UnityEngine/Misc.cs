@@ -60,7 +60,15 @@ namespace UnityEngine {
 			EngineHost.Print ("quit");
 		}
 		public static void OpenURL (string url) { EngineHost.Print ("open url: " + url); }
-		public static string dataPath { get { return Directory.GetCurrentDirectory (); } }
+		// The game's data folder: "Data" in the host's folder, holding the Desktop folder that the
+		// game's screenshots go to.
+		public static string dataPath {
+			get {
+				string data = Path.Combine (persistentDataPath, "Data");
+				Directory.CreateDirectory (Path.Combine (data, "Desktop"));
+				return data;
+			}
+		}
 		public static string persistentDataPath {
 			get { return Directory.CreateDirectory (EngineHost.PersistentDataPath).FullName; }
 		}
