@@ -323,6 +323,8 @@ public static class Scenes {
 		Bar ("EatProgressBar", eat, 1f);
 		Transform dig = Panel ("DigButtonPanel", "DigButtonPanel", ui).transform;
 		GameObject digButton = Button ("DigBtn", dig, typeof (BurrowsHandler));
+		// Hidden until the badger comes to a burrow, it takes no touch.
+		digButton.GetComponent<BoxCollider> ().enabled = false;
 		Bar ("DigProgressBar", dig, 1f);
 		Bar ("HealthBar", Panel ("HealthPanel", "HealthPanel", ui).transform, 1f);
 		Bar ("EnergyBar", ui, 1f);

@@ -70,7 +70,8 @@ public static class Show {
 		bool dead = g.GetComponent<Type1NPCAnimalController> ()?.isDead == true || g.GetComponent<Type2NPCAnimalController> ()?.isDead == true
 			|| g.GetComponent<Type3NPCAnimalController> ()?.isDead == true || g.GetComponent<MeatSnatchAnimalController> ()?.isDead == true;
 		UISlider h = g.tag.StartsWith ("Type") ? g.GetComponentInChildren<UISlider> () : null;
-		return (h != null ? ", health " + h.sliderValue.ToString ("F2") : "") + (dead ? ", dead" : "");
+		return (h != null ? ", health " + h.sliderValue.ToString ("F2") : "") + (dead ? ", dead" : "")
+			+ (g.tag == "HoneyComb" ? ", size " + g.transform.localScale.x.ToString ("F2") : "");
 	}
 
 	// The popup or quest panel an object belongs to, if any.

@@ -76,7 +76,9 @@ public class BurrowsHandler : MonoBehaviour
 
 	private void OnTriggerExit (Collider collisionInfo)
 	{
-		// There is no tag check, so any collider leaving hides the dig button.
+		//disable digging when player goes away from burrow
+		if (collisionInfo.gameObject.tag != "Player")
+			return;
 		digButtonCollider.enabled = false;
 		digPanel.alpha = 0;
 	}

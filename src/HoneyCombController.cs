@@ -64,6 +64,7 @@ public class HoneyCombController : MonoBehaviour {
             if (transform.localScale.x <= 0.1f) {
                 giveExperience ();
                 isEaten = true;
+                eatInProgress = false;
             }
         // Resets to default
         // If not shrinking grow back to normal scale.

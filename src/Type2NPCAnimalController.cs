@@ -492,7 +492,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
 				
 				GameObject eventHandlerObj=GameObject.FindGameObjectWithTag("Attack");
 				EventHandler eventHandlerScript=eventHandlerObj.GetComponent<EventHandler>();
-				eventHandlerScript.SetExtraXP("+"+11+"XP");
+				eventHandlerScript.SetExtraXP("+"+9+"XP");
 				
 			}
 			else if(killedPrey.Equals("Wolf") && !expDelivered) {

@@ -235,13 +235,13 @@ public class Type3NPCAnimalController : MonoBehaviour {
 	}
 	
 	void death() {
+		if(!isDead) {
 		EventHandler eventHandlerScript=GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
 		eventHandlerScript.SetExtraScore("+"+3.ToString()+"$");
 
 		UserPrefs.totalCoins+=3;
 
 		
-		if(!isDead) {
 			QuestManager manage=GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>();
 			manage.updateQuest(gameObject.name);
 		}
