@@ -619,8 +619,6 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 
 		if (!isEaten) {
 
-			isEaten = true;
-
 			GameObject.Find ("Attack1").GetComponent<EventHandler> ().hungerGain (0.6f);
 
 		}
@@ -735,7 +733,7 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 
 						expDelivered = true;
 
-						toSpawnObject.animalID = 1;
+						toSpawnObject.animalID = 2;
 						GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager> ().saveExp (27);
 
 					}
@@ -842,7 +840,7 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 
 	void playSound (string gameObjectName) {
 
-		string subString = "Clone";
+		string subString = "(Clone)";
 		int i = gameObjectName.IndexOf (subString);
 		string cleanUpString = (i < 0) ? gameObjectName : gameObjectName.Remove (i, subString.Length);
 

@@ -440,7 +440,8 @@ public class PlayerController : MonoBehaviour
 			Collider[] hitColliders = Physics.OverlapSphere(playerTransform.position, detectRadius);
 			for(int i = 0; i < hitColliders.Length;i++){
 				if(hitColliders[i].tag == "Type1Animal"){
-					if(Vector3.Distance(playerTransform.position, hitColliders[i].gameObject.transform.position) < 2.7f && hitColliders[i].GetComponent<Type1NPCAnimalController>().isDead){
+					// a meat snatcher is tagged Type1Animal too
+					if(Vector3.Distance(playerTransform.position, hitColliders[i].gameObject.transform.position) < 2.7f && (hitColliders[i].GetComponent<Type1NPCAnimalController>() != null ? hitColliders[i].GetComponent<Type1NPCAnimalController>().isDead : hitColliders[i].GetComponent<MeatSnatchAnimalController>().isDead)){
 						isEat = true;
 						eatAnimation();					
 						attackCollide(hitColliders[i].gameObject);
@@ -583,8 +584,11 @@ public class PlayerController : MonoBehaviour
 
 	public void eatAnimal(){
 		if(attackedAnimal != null && !isdead){
-			if(attackedAnimal.tag == "Type1Animal"){
+			if(attackedAnimal.GetComponent<Type1NPCAnimalController>() != null){
 				attackedAnimal.GetComponent<Type1NPCAnimalController>().bodyBeingEaten();
+			}
+			if(attackedAnimal.GetComponent<MeatSnatchAnimalController>() != null){
+				attackedAnimal.GetComponent<MeatSnatchAnimalController>().bodyBeingEaten();
 			}
 			if(attackedAnimal.tag == "Type2Animal"){
 				attackedAnimal.GetComponent<Type2NPCAnimalController>().bodyBeingEaten();

@@ -206,7 +206,7 @@ public class QuestManager : MonoBehaviour {
 	public void setQuestCount() {
 		List<string> currentQuest = questInfo[ExperienceManager.currentQuest];
 		Constants.currentQuestCount = currentQuest.Count;
-		selectedQuest = currentQuest;
+		selectedQuest = new List<string>(currentQuest);
 		
 		// Quests 9 and 14 are the "Carrion" quests. A snatcher spawns on every call while one of
 		// them is active.

@@ -132,7 +132,8 @@ public class SupportController : MonoBehaviour {
 				//Player is near and target is not null, keep attacking while the target is not dead
 				if (Vector3.Distance (player.transform.position, supportTransform.position) < retreatFromAttackRange) {
 					if (targetAnimal.tag == "Type1Animal") {
-						if (Type1Controller.isDead == false) {
+						// a meat snatcher is tagged Type1Animal too
+						if ((Type1Controller != null ? Type1Controller.isDead : targetAnimal.GetComponent<MeatSnatchAnimalController>().isDead) == false) {
 							attackEnemy ();
 						} else {
 							setAttackMode (0);
