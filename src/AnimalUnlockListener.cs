@@ -30,6 +30,7 @@ public class AnimalUnlockListener : MonoBehaviour {
 		// throw.
 		levelNumber = GameObject.FindWithTag("LevelNumber").GetComponent<UILabel>();
 		ani = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
+		Constants.currentUnlockAnimalId = 4;
 		ShowDetail(4);
 
 		showUnlockSprites();

@@ -142,6 +142,16 @@ public class MenuTests : GameTest {
 		Assert.Contains ("store: android.test.purchased not paid", Printed ());
 		Assert.Equal (200, UserPrefs.totalCoins);
 		Assert.False (UserPrefs.isElephantUnlock);
+		// Back from play the panel shows the snake again, and its button buys the snake.
+		Play ();
+		Click ("TutorialButton");
+		Click ("ResetButton");
+		Click ("btnMenu", 1f);
+		Assert.Equal ("snake", Sprite ("AnimalSprite"));
+		UserPrefs.totalCoins = 500;
+		Click ("btnPurchase");
+		Assert.True (UserPrefs.isSnakeUnlock);
+		Assert.Equal (0, UserPrefs.totalCoins);
 		Restart ();
 		Assert.True (UserPrefs.isLionUnlock);
 		Assert.NotNull (Find ("Lion"));
