@@ -15,7 +15,7 @@ public class HoneyCombController : MonoBehaviour {
     private float growRate;
 
     public bool eatInProgress;
-    private static bool isEaten;
+    private bool isEaten;
 
     void Start () {
         eventHandler = GameObject.Find("Attack1").GetComponent<EventHandler>();

@@ -216,18 +216,9 @@ public class PlayTests : GameTest {
 		P.SetInt ("currentQuest", 2);
 		P.SetFloat ("expNeeded", 10f);
 		Start ();
-		// The comb 9.5 m away, 108 degrees left: +2 XP, +2 coins and gone.
-		Drag (-100f, 0f, 3.6f);
-		Drag (0f, 100f, 2.7f);
-		Assert.True (Shown ("EatButton"));
-		Eat (2.5f);
-		Assert.Null (Find ("HoneyComb"));
-		Assert.Equal (1f, Bar ("HungerBar"), 2);
-		Assert.Equal ("+2$", Label ("CoinsWon"));
-		Assert.Equal (2f, ExperienceManager.currentExpPoints);
-		// The beehive, 134 degrees right and 4.9 m on.
-		Drag (100f, 0f, 4.5f);
-		Drag (0f, 100f, 1.4f);
+		// The beehive 6.3 m away, 72 degrees left: it shrinks, pays +10 coins and 9 XP and counts for the quest.
+		Drag (-100f, 0f, 2.4f);
+		Drag (0f, 100f, 1.8f);
 		Transform hive = Find ("BeeHive").transform;
 		Assert.True (EngineHost.Press (Find ("EatButton"), true));
 		EngineHost.Run (1f);
@@ -236,12 +227,25 @@ public class PlayTests : GameTest {
 		Find ("EatButton").SendMessage ("OnPress", false);
 		EngineHost.Run (0.1f);
 		Assert.Equal ("+9XP", Label ("XPWon"));
-		Assert.Equal (22, UserPrefs.totalCoins);
+		Assert.Equal (20, UserPrefs.totalCoins);
 		Assert.Equal ("Quest: 4 / 20", Label ("QuestNumber"));
 		Assert.False (Shown ("EatButton"));
+		// It grows back slowly; stepping off and back into it meanwhile offers nothing to eat.
 		EngineHost.Run (60f);
-		Assert.Equal (22, UserPrefs.totalCoins);
 		Assert.InRange (hive.localScale.x, 0.15f, 0.17f);
+		Drag (0f, -100f, 1.4f);
+		Drag (0f, 100f, 1.5f);
+		Assert.False (Shown ("EatButton"));
+		// The comb, 75 degrees left and 5.8 m on: +2 XP, +2 coins and gone.
+		Drag (-100f, 0f, 2.5f);
+		Drag (0f, 100f, 1.7f);
+		Assert.True (Shown ("EatButton"));
+		Eat (2.5f);
+		Assert.Null (Find ("HoneyComb"));
+		Assert.Equal (1f, Bar ("HungerBar"), 2);
+		Assert.Equal ("+2$", Label ("CoinsWon"));
+		Assert.Equal ("+2XP", Label ("XPWon"));
+		Assert.Equal (22, UserPrefs.totalCoins);
 	}
 
 	[Fact]
