@@ -367,12 +367,16 @@ public static class Scenes {
 		q.lbl_nextQuest = Label ("NextQuestText", q.panel_nextQuest.transform, "New quest!");
 		q.panel_nextQuest.SetActive (false);
 
-		// The first-time tutorial: its button sends resumeGame to it.
+		// The first-time tutorial: its button sends resumeGame to it, then closes it.
 		GameObject tutorial = Make ("TutorialPanel", null, ui, typeof (TutorialController), typeof (PauseResume), typeof (Resume));
 		Label ("TutorialText", tutorial.transform, "Drag to walk, hunt the rat with Attack, hold Eat by its body.");
-		UIButtonMessage ok = Button ("TutorialButton", tutorial.transform, typeof (UIButtonMessage)).GetComponent<UIButtonMessage> ();
+		GameObject tutorialButton = Button ("TutorialButton", tutorial.transform, typeof (UIButtonMessage), typeof (UIButtonActivate));
+		UIButtonMessage ok = tutorialButton.GetComponent<UIButtonMessage> ();
 		ok.target = tutorial;
 		ok.functionName = "resumeGame";
+		UIButtonActivate close = tutorialButton.GetComponent<UIButtonActivate> ();
+		close.target = tutorial;
+		close.state = false;
 		foreach (PauseResume p in new[] { pause.GetComponent<PauseResume> (), tutorial.GetComponent<PauseResume> () }) {
 			p.stinkbombbtn = stink;
 			p.runbtn = run;

@@ -1,5 +1,6 @@
 // Stand-in of the NGUI interface plug-in: widgets keep their values (text, sprite, slider, alpha)
-// and nothing is drawn; TweenAlpha fades over time; UIButtonMessage forwards a click.
+// and nothing is drawn; TweenAlpha fades over time; UIButtonMessage forwards a click and
+// UIButtonActivate shows or hides an object on a click.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
@@ -99,5 +100,15 @@ public class UIButtonMessage : MonoBehaviour {
 	void OnClick () {
 		GameObject go = target != null ? target : gameObject;
 		go.SendMessage (functionName, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+// Sets target active (state true) or inactive when clicked.
+public class UIButtonActivate : MonoBehaviour {
+	public GameObject target;
+	public bool state;
+
+	void OnClick () {
+		NGUITools.SetActive (target, state);
 	}
 }

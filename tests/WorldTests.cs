@@ -75,6 +75,8 @@ public class WorldTests : GameTest {
 		Click ("TutorialButton");
 		Assert.Equal (1f, Time.timeScale);
 		Assert.True (On ("Attack1"));
+		Assert.Null (Find ("TutorialText"));
+		Assert.Null (Find ("TutorialButton"));
 		Near (90f, Find ("Radar").transform.localEulerAngles.z);
 
 		// Past level 0 the tutorial removes itself.
