@@ -235,6 +235,7 @@ public static class Scenes {
 
 	static void Menu () {
 		Make ("Main Camera", "MainCamera", null, typeof (Camera), typeof (ScreenShot));
+		Make ("SoundManager", null, null, typeof (SoundManager));
 		Make ("SocialManager", "SocialManager", null, typeof (SocialManager));
 		Transform main = Panel ("MainMenu", null, Root ("UI Root").transform).transform;
 		MenuManager menu = Make ("MenuManager", null, null).AddComponent<MenuManager> ();

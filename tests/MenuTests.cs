@@ -39,7 +39,15 @@ public class MenuTests : GameTest {
 		Assert.Equal (S.MAINMENU, State);
 		Assert.Contains ("analytics design: GameLaunch::Splash", s);
 		Assert.Equal (1, s.Split ("ad: interstitial").Length - 1);
+		Assert.Equal (1, s.Split ("sound: Music").Length - 1);
 		Assert.Equal ("300", Label ("Coins"));
+		// The music plays on through play and back: it does not start a second time.
+		Play ();
+		Click ("TutorialButton");
+		Click ("ResetButton");
+		Click ("btnMenu", 1f);
+		Assert.Equal (S.MAINMENU, State);
+		Assert.DoesNotContain ("sound: Music", Printed ());
 	}
 
 	[Fact]

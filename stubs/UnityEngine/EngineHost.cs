@@ -271,8 +271,9 @@ namespace UnityEngine {
 			return mb.awoken && mb.enabled && Object.Alive (mb) && mb.go.activeInHierarchy;
 		}
 
+		// A script whose object is destroyed before its first frame (as a duplicate in Awake) never starts.
 		static void Begin (MonoBehaviour mb) {
-			if (!mb.started) {
+			if (!mb.started && !destroys.Exists (d => d.time <= Time.timeD + 1e-6 && ((object)d.obj == mb || (object)d.obj == mb.go))) {
 				mb.started = true;
 				Hook (mb, Start);
 			}
@@ -282,7 +283,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour mb in scripts.ToArray ()) {
 				if (Ready (mb))
 					Begin (mb);
-				if (Ready (mb))
+				if (Ready (mb) && mb.started)
 					Hook (mb, kind);
 			}
 		}
