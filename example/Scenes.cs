@@ -406,8 +406,8 @@ public static class Scenes {
 		(unlock.Rhino = world["Rhino"]).SetActive (false);
 		At (Make ("EatTarget", "eat", null, typeof (TargetDirection)), -14f, 26f);
 
-		foreach (var (x, z) in new[] { (-5f, -9f), (6f, -12f), (0f, -4f) })
-			Sphere (At (Make ("Burrow", "Burrow", null), x, z), 1f, true).AddComponent<BurrowsHandler> ().digBtn = digButton;
+		foreach (var (name, x, z) in new[] { ("Burrow1", -5f, -9f), ("Burrow2", 6f, -12f), ("Burrow3", 0f, -4f) })
+			Sphere (At (Make (name, "Burrow", null), x, z), 1f, true).AddComponent<BurrowsHandler> ().digBtn = digButton;
 		GameObject hive = Sphere (At (Make ("BeeHive", "HoneyComb", null, typeof (HoneyCombController)), -6f, 2f), 1f, true);
 		Make ("BeeSwarm", null, hive.transform, typeof (ParticleSystem), typeof (BeeSwarmEffect));
 		Make ("HighlightCircle", null, hive.transform, typeof (MeshRenderer), typeof (HighlightCircleController));

@@ -1,4 +1,5 @@
 // The play jobs (JOBS.md J02, J09-J16) and the rules they rest on, run through the play scene.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using P = PreviewLabs.PlayerPrefs;
@@ -315,6 +316,13 @@ public class PlayTests : GameTest {
 		Assert.Equal (1f, Bar ("DigProgressBar"));
 		quests.updateQuest ("Rat");
 		Assert.Equal ("Quest: 8 / 20", Label ("QuestNumber"));
+		// Digging at (6, -12): the prey comes out of the nearest other burrow, (0, -4).
+		Badger.position = new Vector3 (6f, 0f, -12f);
+		EngineHost.Run (0.1f);
+		Assert.True (EngineHost.Press (Find ("DigBtn"), true));
+		EngineHost.Run (2f);
+		prey = EngineHost.SceneObjects.Last (g => g.name == "Hare(Clone)" || g.name == "Rat(Clone)");
+		Assert.True (Vector3.Distance (prey.transform.position, new Vector3 (0f, 0.18f, -4f)) < 1.5f);
 	}
 
 	[Fact]
