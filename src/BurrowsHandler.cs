@@ -33,7 +33,9 @@ public class BurrowsHandler : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		//digging progress slider updation
+		//digging progress slider updation, by the dig button's instance alone, as the bar is shared
+		if (!this.name.Equals ("DigBtn"))
+			return;
 		if (isPlayerDig) {
 			if (digProgressBar.sliderValue > 0f) {
 				// At 0.0135 per second, a full bar drains from 1 to 0 in about 74 seconds.

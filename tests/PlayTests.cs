@@ -310,7 +310,8 @@ public class PlayTests : GameTest {
 		// The prey running out of its burrow leaves the button to the digging badger.
 		EngineHost.Run (3f);
 		Assert.True (Shown ("DigBtn"));
-		Assert.InRange (Bar ("DigProgressBar"), 0.65f, 0.8f);
+		// The bar drains 0.0135 a second, whatever the number of burrows.
+		Assert.InRange (Bar ("DigProgressBar"), 0.92f, 0.95f);
 		EngineHost.Press (Find ("DigBtn"), false);
 		EngineHost.Run (0.1f);
 		Assert.Equal (1f, Bar ("DigProgressBar"));
