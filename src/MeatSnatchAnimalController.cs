@@ -15,7 +15,8 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 	private GameObject[] deadAnimals;
 	
 	// global transform
-	private Transform recordedTransform;
+	private Vector3 recordedPosition;
+	private Quaternion recordedRotation;
 
 	// global raycast
 	private RaycastHit hit;
@@ -109,7 +110,8 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 		}
 		
 		// initialise transform
-		recordedTransform = transform;
+		recordedPosition = transform.position;
+		recordedRotation = transform.rotation;
 
 		// play default animation
 		animalAnim.SetBool ("IsIdle", true);
@@ -178,7 +180,8 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 					// back up last time and position
 					if(Time.time > recordedTransformTime + 20f) {	
 						
-						recordedTransform = transform;
+						recordedPosition = transform.position;
+						recordedRotation = transform.rotation;
 						recordedTransformTime = Time.time;
 						
 					}
@@ -719,8 +722,8 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 					death ();
 
 					toSpawnObject = new PreyBO();
-					toSpawnObject.animalPosition = recordedTransform.position;
-					toSpawnObject.animalRotation = recordedTransform.rotation;
+					toSpawnObject.animalPosition = recordedPosition;
+					toSpawnObject.animalRotation = recordedRotation;
 
 					if(name.Contains ("Lion") && !expDelivered){
 

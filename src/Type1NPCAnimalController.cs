@@ -11,7 +11,8 @@ public class Type1NPCAnimalController : MonoBehaviour
 
     private GameObject player;
     private GameObject animalObject;
-    private Transform recordedTransform;
+    private Vector3 recordedPosition;
+    private Quaternion recordedRotation;
 
     private RaycastHit hit;
 
@@ -84,7 +85,8 @@ public class Type1NPCAnimalController : MonoBehaviour
         eatButtonPanel = GameObject.FindWithTag("EatButtonPanel").GetComponent<UIPanel>();
         eatProgressBar = GameObject.FindWithTag("EatProgressBar").GetComponent<UISlider>();
 
-        recordedTransform = this.transform;
+        recordedPosition = transform.position;
+        recordedRotation = transform.rotation;
         animalAnim.SetBool("IsIdle", true);
 
         chaseSpeed = 4f;
@@ -186,7 +188,8 @@ public class Type1NPCAnimalController : MonoBehaviour
 
                     if (Time.time > recordedTransformTime + 20f)
                     {
-                        recordedTransform = transform;
+                        recordedPosition = transform.position;
+                        recordedRotation = transform.rotation;
                         recordedTransformTime = Time.time;
                     }
 
@@ -512,8 +515,8 @@ public class Type1NPCAnimalController : MonoBehaviour
                     death();
 
                     toSpawnObject = new PreyBO();
-                    toSpawnObject.animalPosition = recordedTransform.position;
-                    toSpawnObject.animalRotation = recordedTransform.rotation;
+                    toSpawnObject.animalPosition = recordedPosition;
+                    toSpawnObject.animalRotation = recordedRotation;
 
                     index = animalObject.name.IndexOf(removeString);
                     string cleanPath = (index < 0) ?

@@ -11,7 +11,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
 	
 	GameObject player;
 	GameObject animalObject;
-	Transform recordedTransform;
+	Vector3 recordedPosition;
+	Quaternion recordedRotation;
 	
 	RaycastHit hit;
 	UISlider healthBar;
@@ -78,7 +79,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
         eatButtonPanel=GameObject.FindWithTag("EatButtonPanel").GetComponent<UIPanel>();
         eatProgressBar=GameObject.FindWithTag("EatProgressBar").GetComponent<UISlider>();
 		
-        recordedTransform=transform;
+        recordedPosition=transform.position;
+        recordedRotation=transform.rotation;
 		
         animalAnim.SetBool("IsIdle",true);
 		
@@ -154,7 +156,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
                 animalAnim.enabled=true;
 
                 if(Time.time>recordedTransformTime+20f) {
-					recordedTransform=transform;
+					recordedPosition=transform.position;
+					recordedRotation=transform.rotation;
 					recordedTransformTime=Time.time;
 				}
 
@@ -449,8 +452,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
 			death();
 			
 			toSpawnObject=new PreyBO();
-			toSpawnObject.animalPosition=recordedTransform.position;
-			toSpawnObject.animalRotation=recordedTransform.rotation;
+			toSpawnObject.animalPosition=recordedPosition;
+			toSpawnObject.animalRotation=recordedRotation;
 			
 			index =animalObject.name.IndexOf (removeString);
 			killedPrey = (index < 0)? animalObject.name : animalObject.name.Remove(index, removeString.Length);

@@ -8,7 +8,8 @@ public class Type3NPCAnimalController : MonoBehaviour {
 	Animator animalAnim;
 	CharacterController animalController;
 	
-	Transform recordedTransform;
+	Vector3 recordedPosition;
+	Quaternion recordedRotation;
 	
 	GameObject player;
 	GameObject animalObject;
@@ -64,7 +65,8 @@ public class Type3NPCAnimalController : MonoBehaviour {
         eatButtonPanel=GameObject.FindWithTag("EatButtonPanel").GetComponent<UIPanel>();
         eatProgressBar=GameObject.FindWithTag("EatProgressBar").GetComponent<UISlider>();
 
-        recordedTransform=gameObject.transform;
+        recordedPosition=transform.position;
+        recordedRotation=transform.rotation;
 		
         animalAnim.SetBool("IsIdle",true);
 		
@@ -95,7 +97,8 @@ public class Type3NPCAnimalController : MonoBehaviour {
 
 					// If the recorded animal transform to spawn Object is older than 20 seconds update the recorded transform
                 	if(Time.time>recordedTransformTime+20f) {
-						recordedTransform=gameObject.transform;
+						recordedPosition=transform.position;
+						recordedRotation=transform.rotation;
 						recordedTransformTime=Time.time;
 					}
 
@@ -285,8 +288,8 @@ public class Type3NPCAnimalController : MonoBehaviour {
 			death();
 			
 			toSpawnObject=new PreyBO();
-			toSpawnObject.animalPosition=recordedTransform.position;
-			toSpawnObject.animalRotation=recordedTransform.rotation;
+			toSpawnObject.animalPosition=recordedPosition;
+			toSpawnObject.animalRotation=recordedRotation;
 			
 			index =animalObject.name.IndexOf (removeString);
 			killedPrey = (index < 0)? animalObject.name : animalObject.name.Remove(index, removeString.Length);

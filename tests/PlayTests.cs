@@ -191,7 +191,6 @@ public class PlayTests : GameTest {
 		Assert.False (Shown ("EatButton"));
 		Drag (0f, 100f, 0.3f);
 		Assert.True (Shown ("EatButton"));
-		Vector3 body = Find ("Rat").transform.position;
 		float hunger = Bar ("HungerBar");
 		Assert.True (EngineHost.Press (Find ("EatButton"), true));
 		EngineHost.Run (1f);
@@ -208,7 +207,8 @@ public class PlayTests : GameTest {
 		Assert.Null (Find ("Rat(Clone)"));
 		for (int i = 0; i < 500 && Find ("Rat(Clone)") == null; i++)
 			EngineHost.Step ();
-		Assert.True (Vector3.Distance (Find ("Rat(Clone)").transform.position, body) < 0.1f);
+		// It comes back where it was last recorded, where it stood at the start, not where it died.
+		Assert.True (Vector3.Distance (Find ("Rat(Clone)").transform.position, new Vector3 (0f, 0f, 6f)) < 0.1f);
 	}
 
 	[Fact]

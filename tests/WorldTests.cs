@@ -264,7 +264,7 @@ public class WorldTests : GameTest {
 		return p;
 	}
 
-	// Deaths come back one a minute from the first, in turn, each as itself where it died; an
+	// Deaths come back one a minute from the first, in turn, each as itself at its saved place; an
 	// unknown id brings nothing.
 	[Fact]
 	public void RespawnQueueBringsEachDeadAnimalBackInTurn () {
