@@ -395,6 +395,7 @@ public class PlayerController : MonoBehaviour
 
 	public void getHit(){
 		if(!isdead){
+			previousState = 0;
 			if(playerAnim.GetBool("IsIdle"))
 			{
 				previousState = 0;

@@ -352,6 +352,15 @@ public class PlayTests : GameTest {
 	[Fact]
 	public void HitsHealthRegrowsEightSecondsAfterAndEnergyLimitsAttacksAndRunning () {
 		Start ();
+		// Hit in an attack, then again while spraying: the badger gets its controls back.
+		PlayerController badger = Badger.GetComponent<PlayerController> ();
+		Click ("Attack1");
+		badger.getHit ();
+		EngineHost.Run (3f);
+		Click ("StinkBombButton");
+		badger.getHit ();
+		EngineHost.Run (3f);
+		Assert.False (badger.isAttack);
 		Hud.healthDecrease (22f);
 		Find ("HoneyBadger(Clone)").GetComponent<PlayerController> ().hitTime = Time.time;
 		EngineHost.Run (1f);
@@ -371,6 +380,7 @@ public class PlayTests : GameTest {
 		EngineHost.Lift ();
 		Assert.False (run.isChecked);
 		Assert.Equal (0f, Bar ("EnergyBar"));
+		device.GetStringBuilder ().Clear ();
 		Click ("Attack1");
 		Assert.False (Printed ("sound: PLAYERATTACKSOUND"));
 		Assert.False (Badger.GetComponent<PlayerController> ().isAttack);
