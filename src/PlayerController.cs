@@ -103,7 +103,7 @@ public class PlayerController : MonoBehaviour
 
 	void FixedUpdate(){
 
-		if(joyStick == null && UserPrefs.accelerometerFactor == 2 && !isLevelFinished){
+		if(joyStick == null && !isLevelFinished){
 			joyStick = GameObject.FindGameObjectWithTag ("Joystick").GetComponent<EasyMobileJoystick> ();
 		}
 		if(UserPrefs.supportAnimal1 || UserPrefs.supportAnimal2){

@@ -93,7 +93,7 @@ public class SupportController : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		if (joyStick == null && UserPrefs.accelerometerFactor == 2) {
+		if (joyStick == null) {
 			joyStick = GameObject.FindGameObjectWithTag ("Joystick").GetComponent<EasyMobileJoystick>();
 		}
 		if (player == null) {
