@@ -40,11 +40,12 @@ public class CarrionController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This runs every physics step while the player stays inside, keeping the button shown.
+	/// This runs every physics step while the player stays inside, keeping the button shown until
+	/// the body is eaten.
 	/// </summary>
 	void OnTriggerStay (Collider other)
 	{
-		if (other.gameObject.tag == "Player") {
+		if (other.gameObject.tag == "Player" && !isEaten) {
 			eatButtonCollider.enabled = true;
 			eatButtonPanel.alpha = 1;
 		}
@@ -76,6 +77,9 @@ public class CarrionController : MonoBehaviour
 			experienceManager.saveExp (6);//awarding player with xp
 			QuestManager questManager = GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<QuestManager> ();
 				questManager.updateQuest("Carrion");
+			// No exit comes from a destroyed trigger, so the eat button goes here.
+			eatButtonCollider.enabled = false;
+			eatButtonPanel.alpha = 0;
 			Destroy (this.gameObject);
 		}
 	}

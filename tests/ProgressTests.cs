@@ -136,7 +136,15 @@ public class ProgressTests : GameTest {
 		Assert.True (Bar ("HungerBar") > 0.9f);
 		Face (carrion.position);
 		WalkTo (carrion, 1.2f);
-		Eat (2.5f);
+		// The finger lifts as the bar empties: the carrion goes, and its eat button with it.
+		GameObject button = Find ("EatButton");
+		Assert.True (EngineHost.Press (button, true));
+		for (int i = 0; i < 500 && Bar ("EatProgressBar") > 0f; i++)
+			EngineHost.Step ();
+		button.SendMessage ("OnPress", false);
+		EngineHost.Run (0.1f);
+		Assert.True (carrion == null);
+		Assert.False (button.GetComponent<Collider> ().enabled);
 		Assert.Equal ("Quest: 11 / 20", Label ("QuestNumber"));
 		Assert.DoesNotContain (EngineHost.SceneObjects, g => g.GetComponent<MeatSnatchAnimalController> () != null);
 
