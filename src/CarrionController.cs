@@ -10,6 +10,7 @@ public class CarrionController : MonoBehaviour
 	private UISlider eatProgressBar;
 	private float eatRange;
 	private bool isEaten;
+	private bool isBeingEaten;
 
 	void Start ()
 	{
@@ -31,10 +32,10 @@ public class CarrionController : MonoBehaviour
 
 	void layDead ()
 	{
-		// The eat progress bar is one shared UI object. Any carrion within 2.7 units dissolves
-		// once it reads 0.
+		// The eat progress bar is one shared UI object. The carrion being eaten within 2.7 units
+		// dissolves once it reads 0.
 		if (Vector3.Distance (transform.position, player.transform.position) < eatRange
-			&& eatProgressBar.sliderValue <= 0f && !isEaten) {
+			&& eatProgressBar.sliderValue <= 0f && !isEaten && isBeingEaten) {
 				dissolveBody ();
 		}
 	}
@@ -62,6 +63,7 @@ public class CarrionController : MonoBehaviour
 	public void bodyBeingEaten ()
 	{
 		if (!isEaten) {
+			isBeingEaten = true;
 			// Each call adds 0.3 to hunger until the body is eaten.
 			eventHandler.hungerGain (0.3f);//filling hunger progress bar
 		}
