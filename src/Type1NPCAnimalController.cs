@@ -254,13 +254,16 @@ public class Type1NPCAnimalController : MonoBehaviour
         if (Vector3.Distance(transform.position, player.transform.position) < attackRange && (eatProgressBar.sliderValue <= 0) && !isEaten)
         {
             dissolveBody();
+            // No exit comes from a destroyed trigger, so the eat button goes here.
+            eatButtonCollider.enabled = false;
+            eatButtonPanel.alpha = 0f;
         }
 
     }
 
     private void OnTriggerStay(Collider other)
     {
-        if (other.gameObject.tag == "Player" && isDead)
+        if (other.gameObject.tag == "Player" && isDead && !isEaten)
         {
             eatButtonCollider.enabled = true;
             eatButtonPanel.alpha = 1f;

@@ -196,10 +196,13 @@ public class PlayTests : GameTest {
 		EngineHost.Run (1f);
 		Assert.True (Bar ("HungerBar") > hunger + 0.2f);
 		Assert.InRange (Bar ("EatProgressBar"), 0.4f, 0.6f);
-		EngineHost.Run (1.5f);
+		// The finger lifts as the bar empties: the body goes, and its eat button with it.
+		for (int i = 0; i < 500 && Bar ("EatProgressBar") > 0f; i++)
+			EngineHost.Step ();
 		Find ("EatButton").SendMessage ("OnPress", false);
 		EngineHost.Run (0.1f);
 		Assert.Null (Find ("Rat"));
+		Assert.False (Shown ("EatButton"));
 		Assert.Equal (15, UserPrefs.totalCoins);
 		Assert.Equal ("+2$", Label ("CoinsWon"));
 		Assert.Equal ("+3XP", Label ("XPWon"));
