@@ -53,6 +53,7 @@ public class Type1NPCAnimalController : MonoBehaviour
     private bool noInvoke;
     public bool isDead;
     public bool isEaten;
+    private bool isBeingEaten;
     private bool isEscape;
     private bool isAttack;
     private bool isRegenerate;
@@ -251,7 +252,7 @@ public class Type1NPCAnimalController : MonoBehaviour
         {
             dissolveBody();
         }
-        if (Vector3.Distance(transform.position, player.transform.position) < attackRange && (eatProgressBar.sliderValue <= 0) && !isEaten)
+        if (Vector3.Distance(transform.position, player.transform.position) < attackRange && (eatProgressBar.sliderValue <= 0) && !isEaten && isBeingEaten)
         {
             dissolveBody();
             // No exit comes from a destroyed trigger, so the eat button goes here.
@@ -449,6 +450,7 @@ public class Type1NPCAnimalController : MonoBehaviour
     {
         if (!isEaten)
         {
+            isBeingEaten = true;
             GameObject.Find("Attack1").GetComponent<EventHandler>().hungerGain(0.6f);
         }
     }

@@ -53,6 +53,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
 	bool noInvoke;
 	public bool isDead;
 	public bool isEaten;
+	bool isBeingEaten;
 	bool isAttack;
 	bool expDelivered;
 	
@@ -203,7 +204,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
 			dissolveBody();
 		}
 		
-		if(Vector3.Distance(transform.position,player.transform.position)<attackRange && eatProgressBar.sliderValue<=0 && !isEaten) {
+		if(Vector3.Distance(transform.position,player.transform.position)<attackRange && eatProgressBar.sliderValue<=0 && !isEaten && isBeingEaten) {
 			dissolveBody();
 			// No exit comes from a destroyed trigger, so the eat button goes here.
 			eatButtonCollider.enabled = false;
@@ -373,6 +374,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
 	
 	public void bodyBeingEaten() {
 		if(!isEaten) {
+			isBeingEaten=true;
 			GameObject.Find("Attack1").GetComponent<EventHandler>().hungerGain(0.5f);
 		}
 	}

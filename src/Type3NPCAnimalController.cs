@@ -41,6 +41,7 @@ public class Type3NPCAnimalController : MonoBehaviour {
 
     public bool isDead;
     public bool isEaten;
+    bool isBeingEaten;
 	bool expDelivered;
 	
 	string removeString;
@@ -135,7 +136,7 @@ public class Type3NPCAnimalController : MonoBehaviour {
 			dissolveBody();
 		}
 		
-		if(Vector3.Distance(transform.position,player.transform.position)<hitRange && eatProgressBar.sliderValue<=0 && !isEaten) {
+		if(Vector3.Distance(transform.position,player.transform.position)<hitRange && eatProgressBar.sliderValue<=0 && !isEaten && isBeingEaten) {
 			dissolveBody();
 			// No exit comes from a destroyed trigger, so the eat button goes here.
 			eatButtonCollider.enabled=false;
@@ -259,6 +260,7 @@ public class Type3NPCAnimalController : MonoBehaviour {
 	
 	public void bodyBeingEaten() {
 		if(!isEaten) {
+			isBeingEaten=true;
 			GameObject.Find("Attack1").GetComponent<EventHandler>().hungerGain(0.2f);
 		}
 	}
