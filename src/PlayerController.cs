@@ -439,7 +439,7 @@ public class PlayerController : MonoBehaviour
 	public void playerEat(){
 		if(!playerAnim.GetBool("IsEat") && !isEat && !isAttack && !isdead && !isSpray && !isDig){
 			Collider[] hitColliders = Physics.OverlapSphere(playerTransform.position, detectRadius);
-			for(int i = 0; i < hitColliders.Length;i++){
+			for(int i = 0; i < hitColliders.Length && !isEat;i++){
 				if(hitColliders[i].tag == "Type1Animal"){
 					// a meat snatcher is tagged Type1Animal too
 					if(Vector3.Distance(playerTransform.position, hitColliders[i].gameObject.transform.position) < 2.7f && (hitColliders[i].GetComponent<Type1NPCAnimalController>() != null ? hitColliders[i].GetComponent<Type1NPCAnimalController>().isDead : hitColliders[i].GetComponent<MeatSnatchAnimalController>().isDead)){
