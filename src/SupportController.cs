@@ -155,6 +155,8 @@ public class SupportController : MonoBehaviour {
 				} else {//Player is far enough and stop attack mode and deliver support to player, remove target
 					setAttackMode (0);
 				}		
+			} else {//target gone
+				setAttackMode (0);
 			}
 		}
 	}
