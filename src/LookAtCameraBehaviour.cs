@@ -8,9 +8,9 @@ public class LookAtCameraBehaviour : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-		// Camera.current can be null outside camera rendering.
-		if (Camera.current == null) return;
+		// Camera.main is null while no camera is tagged MainCamera.
+		if (Camera.main == null) return;
 		// Keeps its own y, so it only turns around the vertical axis.
-		transform.LookAt(new Vector3 (Camera.current.transform.position.x, transform.position.y, Camera.current.transform.position.z));
+		transform.LookAt(new Vector3 (Camera.main.transform.position.x, transform.position.y, Camera.main.transform.position.z));
 	}
 }
