@@ -568,7 +568,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
 	}
 	
 	void instantiateVenomEffect() {
-		if(gameObject.name=="Anaconda") {
+		if(gameObject.name.Contains("Anaconda")) {
 			Transform push=gameObject.transform.FindChild("SpitPos");
 			GameObject venomEffect=(GameObject)Instantiate(Resources.Load("VenomEffect"),push.position,push.rotation);
 			Destroy(venomEffect,0.6f);
