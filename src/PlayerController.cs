@@ -72,7 +72,7 @@ public class PlayerController : MonoBehaviour
 		sprayPos = GameObject.FindWithTag ("SprayPosition");
 		emptyBody = GameObject.Find ("EmptyBody");
 		HUDMenu = GameObject.Find ("Attack1").GetComponent<EventHandler> ();
-		emptyBody.transform.Rotate(emptyBody.transform.rotation.x, emptyBody.transform.rotation.y + 180f, emptyBody.transform.rotation.z);
+		emptyBody.transform.Rotate(0, 180f, 0);
 
 		playerAnim = GetComponent<Animator> ();
 		playerAnim.SetBool ("IsIdle", true);
