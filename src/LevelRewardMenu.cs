@@ -11,8 +11,8 @@ public class LevelRewardMenu : MonoBehaviour {
 		Debug.Log(this);
 		if (name.Equals("btnOk")){
 			Destroy(GameObject.FindGameObjectWithTag("RewardMenu"));
-			// Quits the app; this has no effect in the editor.
-			Application.Quit();
+			// Closes the popup, back to the state before it.
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState());
 		}
     }
 }

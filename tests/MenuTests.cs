@@ -266,11 +266,12 @@ public class MenuTests : GameTest {
 	}
 
 	[Fact]
-	public void RewardPopupOkQuits () {
+	public void RewardPopupOkClosesItAndGoesBack () {
 		Game.ChangeState (S.REWARDMENU);
 		Click ("btnOk");
 		Assert.Null (GameObject.FindWithTag ("RewardMenu"));
-		Assert.True (EngineHost.QuitRequested);
+		Assert.False (EngineHost.QuitRequested);
+		Assert.Equal (S.MAINMENU, State);
 	}
 
 	[Fact]
