@@ -300,6 +300,7 @@ public class QuestUIListener : MonoBehaviour {
 		lbl_questNumber.GetComponent<UILabel>().text = "Quest: " + tempQuest + " / " + Constants.totalQuests;
 		ratCount=0;
 		hareCount=0;
+		anacondaCount=0;
 		wildCatCount=0;
 		foxCount=0;
 		deerCount=0;

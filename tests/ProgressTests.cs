@@ -194,6 +194,9 @@ public class ProgressTests : GameTest {
 				// What walking into a burrow does.
 				Constants.isDiggingDone = true;
 				Quests.updateQuest (animal + "(Clone)");
+				// Quest 17 counts its snake from none, whatever quest 9 counted.
+				if (n == 16 && animal == "Zebra")
+					Assert.Equal ("0 / 1", Count (2));
 			}
 		Assert.Equal (20, Printed ("sound: QUESTCOMPLETIONSOUND"));
 		Assert.Equal (1, UserPrefs.questIterations);
