@@ -13,6 +13,9 @@ public class LevelSettingsListener : MonoBehaviour {
         // the cancel branch below dereferences both results.
         btnMusic = GameObject.FindGameObjectWithTag("btnMusic");
         btnSound = GameObject.FindGameObjectWithTag("btnSound");
+        btnControl1 = GameObject.FindGameObjectWithTag("btnControl1");
+        btnControl2 = GameObject.FindGameObjectWithTag("btnControl2");
+        btnControl3 = GameObject.FindGameObjectWithTag("btnControl3");
        
         // Only the cancel button's instance syncs the icons with UserPrefs, so they are set once
         // per popup rather than once per button.

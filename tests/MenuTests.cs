@@ -188,8 +188,17 @@ public class MenuTests : GameTest {
 		Assert.Equal ("sound-off", Sprite ("btnSound"));
 		Click ("btnSound");
 		Printed ();
+		// The tilt control is saved, and play goes on in it with the family following.
+		Find ("btnCancel").GetComponent<LevelSettingsListener> ().SetVeichleControls (1);
+		Assert.Equal ("tilt-activated", Sprite ("btnControl3"));
 		Click ("btnCancel");
 		Assert.Contains ("sound: BUTTONCLICKSOUND", Printed ());
+		Restart ();
+		Assert.Equal (1, UserPrefs.accelerometerFactor);
+		Play ();
+		Click ("TutorialButton");
+		GameObject.FindWithTag ("Player").transform.position = new Vector3 (0f, 0f, 5f);
+		EngineHost.Run (1f);
 	}
 
 	[Fact]
