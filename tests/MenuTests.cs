@@ -305,7 +305,7 @@ public class MenuTests : GameTest {
 		Click ("btnTwitter");
 		Click ("btnCancelTweet");
 		Assert.Null (GameObject.FindWithTag ("TweetPopup"));
-		Printed ();
+		Assert.Contains ("sound: Music", Printed ());
 		Game.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND);
 		Assert.Contains ("sound: BUTTONCLICKSOUND", Printed ());
 	}

@@ -33,7 +33,7 @@ namespace Prime31
                     }
                     
                     // Audio is muted while the popup is open, but only the channels enabled in
-                    // UserPrefs. The post branch restores them by the same unchanged flags.
+                    // UserPrefs. The post and cancel branches restore them by the same unchanged flags.
                     if(UserPrefs.isSound)
                     {
                         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.MUTESOUND);
@@ -76,7 +76,16 @@ namespace Prime31
                 Debug.Log("btnCancelTweet Clicked");
                 SocialManagerLocalize _facebookManager = GameObject.FindGameObjectWithTag("TweetPopup").GetComponent<SocialManagerLocalize>();
                 _facebookManager.hideTwitterDialogue();
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+                if (UserPrefs.isSound)
+                {
+                    SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
+
+                }
+                if (UserPrefs.isMusic)
+                {
+                    SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTEMUSIC);
+
+                }
 
             }
         }
