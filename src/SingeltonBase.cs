@@ -23,7 +23,7 @@ public class SingeltonBase<T> : MonoBehaviour where T : Component {
 	DontDestroyOnLoad( gameObject );
 	if (_instance == null) {
                 _instance = this as T;
-        } else {
+        } else if (_instance != this) {
             Destroy(gameObject);
         }
  }

@@ -283,6 +283,21 @@ public class MenuTests : GameTest {
 		Assert.Equal (S.MAINMENU, State);
 	}
 
+	// A manager read before its Awake stays the one of its kind.
+	[Fact]
+	public void AManagerReadBeforeItsAwakeStaysTheOne () {
+		EngineHost.Reset ();
+		GAManager read = null;
+		EngineHost.RegisterScene ("Managers", () => {
+			new GameObject ("GAManager").AddComponent<GAManager> ();
+			read = SingeltonBase<GAManager>.Instance;
+		});
+		EngineHost.LoadScene ("Managers");
+		EngineHost.Run (0.1f);
+		Assert.NotNull (Find ("GAManager"));
+		Assert.True (read == SingeltonBase<GAManager>.Instance);
+	}
+
 	[Fact]
 	public void TweetSignsInThenOpensOnePopupMutedAndPostOrCancelUnmutes () {
 		Printed ();
