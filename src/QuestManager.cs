@@ -161,8 +161,9 @@ public class QuestManager : MonoBehaviour {
 			ExperienceManager.currentQuest = ExperienceManager.currentQuest + 1;
 			
 			questPanel.SendMessage ("BlinkQuestPanel");
-			if (ExperienceManager.currentQuest > 0) {
-				SingeltonBase<GAManager>.Instance.LogDesignEvent ("Tutorial::Quest" + (ExperienceManager.currentQuest + 1) + "::Complete");
+			// currentQuest now counts the quests done: the first has its own event above.
+			if (ExperienceManager.currentQuest > 1) {
+				SingeltonBase<GAManager>.Instance.LogDesignEvent ("Tutorial::Quest" + ExperienceManager.currentQuest + "::Complete");
 			}
 			UserPrefs.totalCoins += 10;
 			UserPrefs.Save();
