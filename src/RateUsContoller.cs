@@ -18,7 +18,7 @@ public class RateUsContoller : MonoBehaviour
     void OnClick()
     {
         // The star count is the last character of the button name, for example a name ending in
-        // "3" gives 3. A non-digit gives -1, and then no star is lit.
+        // "3" gives 3. A non-digit gives -1, and then no star is lit and all five are cleared.
         string name = this.gameObject.name;
         int length = name.Length;
         int numRate = (int)(char.GetNumericValue(name[length - 1]));
@@ -29,7 +29,7 @@ public class RateUsContoller : MonoBehaviour
         for (int i = 0; i < numRate; i++) {
         	rateuspanel.transform.GetChild(i).gameObject.SetActive(true);
         }
-        for (int i = numRate; i < 5; i++) {
+        for (int i = Mathf.Max(numRate, 0); i < 5; i++) {
         	rateuspanel.transform.GetChild(i).gameObject.SetActive(false);
         }
         // The 0.5 s delay leaves the filled stars visible before the store link opens.
