@@ -24,8 +24,11 @@ public class ScreenShot : MonoBehaviour {
 		yield return 0;
 		
 		byte[] bytes = texture.EncodeToPNG();
-		System.IO.File.WriteAllBytes(Application.dataPath+"/Desktop/testscreen-"+count+".png", bytes);
-		count++;
-		DestroyObject(texture);
+		try {
+			System.IO.File.WriteAllBytes(Application.dataPath+"/Desktop/testscreen-"+count+".png", bytes);
+			count++;
+		} finally {
+			DestroyObject(texture);
+		}
 	}
 }
