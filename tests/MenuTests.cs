@@ -1,4 +1,4 @@
-// The menu jobs (JOBS.md J01, J03-J08, J22, J23, J27), run through the menu scene, and the rules they rest on.
+// The menu jobs, run through the menu scene, and the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;

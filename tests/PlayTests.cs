@@ -1,4 +1,4 @@
-// The play jobs (JOBS.md J02, J09-J16) and the rules they rest on, run through the play scene.
+// The play jobs and the rules they rest on, run through the play scene.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The quests and levels (JOBS.md J17, J18) and the rules they rest on, run through the play scene.
+// The quests and levels, and the rules they rest on, run through the play scene.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -59,7 +59,7 @@ public class ProgressTests : GameTest {
 		EngineHost.Run (0.1f);
 	}
 
-	// J17: each animal of the quest counts on the panel, a clone as well; the last one completes
+	// Each animal of the quest counts on the panel, a clone as well; the last one completes
 	// it (sound, XP, coins, blink, banner) and the next quest is loaded back on the next run.
 	[Fact]
 	public void QuestCountsItsAnimalsCompletesAndIsLoadedBack () {
@@ -98,7 +98,7 @@ public class ProgressTests : GameTest {
 		Assert.Equal (13, UserPrefs.totalCoins);
 	}
 
-	// J17: quest 9 brings a meat-snatch lion or bear to a snatch spot; it walks to the carrion and
+	// Quest 9 brings a meat-snatch lion or bear to a snatch spot; it walks to the carrion and
 	// eats, fights the badger and its family member that come near, and once killed the badger
 	// eats it; eating the carrion then completes the quest. Completing quest 13 brings one for
 	// quest 14.
@@ -158,7 +158,7 @@ public class ProgressTests : GameTest {
 		Assert.Equal (calls + 1, Printed ("sound: Lion") + Printed ("sound: Bear"));
 	}
 
-	// J17: quests 6 and 11 count their animal only once the badger has been into a burrow to dig.
+	// Quests 6 and 11 count their animal only once the badger has been into a burrow to dig.
 	[Fact]
 	public void DiggingQuestsCountOnlyAfterADig () {
 		PlayAt (1, 6);
@@ -184,7 +184,7 @@ public class ProgressTests : GameTest {
 		Assert.Equal ("Quest: 12 / 20", Label ("QuestNumber"));
 	}
 
-	// J17: after the 20th quest, done in the same run as the others, the quests start again at
+	// After the 20th quest, done in the same run as the others, the quests start again at
 	// the first with one more iteration, which is saved; animals then bite 5 harder.
 	[Fact]
 	public void AfterTheLastQuestTheCycleStartsAgainHarder () {
@@ -217,7 +217,7 @@ public class ProgressTests : GameTest {
 		Assert.Equal ("Quest: 2 / 20", Label ("QuestNumber"));
 	}
 
-	// J18: one gain can raise several levels, each by the table 10·(n+1)², the surplus carried;
+	// One gain can raise several levels, each by the table 10·(n+1)², the surplus carried;
 	// each level-up shows the fading popup and the effect, plays its sound, shows an ad from
 	// level 2, grows health and energy, speeds up rats and hares, and unlocks the snake, lion,
 	// elephant and rhino at levels 2, 4, 6 and 8; all of it is loaded back on the next run.

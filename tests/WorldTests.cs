@@ -1,4 +1,4 @@
-// The play scene's jobs (JOBS.md J19-J21, J24-J26, J28, J29) and the respawn queue, run through the play scene.
+// The play scene's jobs and the respawn queue, run through the play scene.
 using System.IO;
 using System.Linq;
 using UnityEngine;
