@@ -76,7 +76,7 @@ public class CarrionController : MonoBehaviour
 			// Destroy takes effect at the end of the frame. The flag stops the 6 XP and the quest
 			// update from being awarded twice before then.
 			isEaten = true;
-			experienceManager.saveExp (6);//awarding player with xp
+			experienceManager.saveExp (Constants.carrionExp);//awarding player with xp
 			QuestManager questManager = GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<QuestManager> ();
 				questManager.updateQuest("Carrion");
 			// No exit comes from a destroyed trigger, so the eat button goes here.

@@ -96,22 +96,22 @@ public class HoneyCombController : MonoBehaviour {
 
             EventHandler eventHandler = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
 
-            UserPrefs.totalCoins += 10;
+            UserPrefs.totalCoins += Constants.honeyCombCoins;
 
-			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(9);
+			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.honeyCombExp);
 
-			eventHandler.SetExtraXP("+" + (9).ToString() + "XP");  
+			eventHandler.SetExtraXP("+" + Constants.honeyCombExp.ToString() + "XP");  
             eatButtonCollider.enabled = false;
             eatButtonPanel.alpha = 0;
 
         } else {
             EventHandler eventHandler = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-            eventHandler.SetExtraScore("+" + (2).ToString() + "$");
+            eventHandler.SetExtraScore("+" + Constants.fruitCoins.ToString() + "$");
             
-            UserPrefs.totalCoins += 2;
+            UserPrefs.totalCoins += Constants.fruitCoins;
 
-			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(2);
-			eventHandler.SetExtraXP("+" + (2).ToString() + "XP");  
+			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.fruitExp);
+			eventHandler.SetExtraXP("+" + Constants.fruitExp.ToString() + "XP");  
 
 			eatButtonCollider.enabled = false;
             eatButtonPanel.alpha = 0;

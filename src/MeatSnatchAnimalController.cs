@@ -730,14 +730,14 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 						expDelivered = true;
 
 						toSpawnObject.animalID = 0;
-						GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager> ().saveExp (35);
+						GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager> ().saveExp (Constants.lionExp);
 
 					} else if(name.Contains ("Bear") && !expDelivered){
 
 						expDelivered = true;
 
 						toSpawnObject.animalID = 2;
-						GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager> ().saveExp (27);
+						GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager> ().saveExp (Constants.bearExp);
 
 					}
 					
@@ -758,7 +758,7 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 		
 		if (Vector3.Distance (player.transform.position, transform.position) < 3.0f) {
 			
-			GameObject.Find ("Attack1").GetComponent<EventHandler> ().healthDecrease(animalBaseAttack + (PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel") * 1.5f));
+			GameObject.Find ("Attack1").GetComponent<EventHandler> ().healthDecrease(animalBaseAttack + (PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel") * Constants.animalAttackUpgradeFactor));
 			player.GetComponent<PlayerController>().hitTime = Time.time;
 			
 			if(attackCount > 0){

@@ -435,8 +435,8 @@ public class Type1NPCAnimalController : MonoBehaviour
         if (!isDead)
         {
             EventHandler eventHd = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-            eventHd.SetExtraScore("+" + 10.ToString() + "$");
-            UserPrefs.totalCoins += 10;
+            eventHd.SetExtraScore("+" + Constants.type1KillCoins.ToString() + "$");
+            UserPrefs.totalCoins += Constants.type1KillCoins;
             GameObject.FindWithTag("Manager").GetComponent<HealthManager>().hideHealthBar(transform);
             isDead = true;
             deathAnimation();
@@ -460,10 +460,10 @@ public class Type1NPCAnimalController : MonoBehaviour
         if (!isEaten)
         {
             EventHandler eventHd = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-            eventHd.SetExtraScore("+" + 5.ToString() + "$");
-            UserPrefs.totalCoins += 5;
-            GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(8);
-            eventHd.SetExtraXP("+" + 8.ToString() + "XP");
+            eventHd.SetExtraScore("+" + Constants.type1EatCoins.ToString() + "$");
+            UserPrefs.totalCoins += Constants.type1EatCoins;
+            GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.type1EatXP);
+            eventHd.SetExtraXP("+" + Constants.type1EatXP.ToString() + "XP");
             isEaten = true;
             GameObject.FindWithTag("Manager").GetComponent<SpawnManager>().saveAnimalTransform(toSpawnObject);
             GameObject.FindWithTag("Manager").GetComponent<HealthManager>().killenemy(animalObject);
@@ -533,58 +533,58 @@ public class Type1NPCAnimalController : MonoBehaviour
                     {
                         expDelivered = true;
                         toSpawnObject.animalID = 0;
-                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(35);
+                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.lionExp);
                         EventHandler eventHd = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-                        eventHd.SetExtraXP("+" + 35 + "XP");
+                        eventHd.SetExtraXP("+" + Constants.lionExp + "XP");
 
                     }
                     else if (cleanPath.Equals("Lioness") && !expDelivered)
                     {
                         expDelivered = true;
                         toSpawnObject.animalID = 1;
-                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(35);
+                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.lionExp);
                         EventHandler eventHd = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-                        eventHd.SetExtraXP("+" + 35 + "XP");
+                        eventHd.SetExtraXP("+" + Constants.lionExp + "XP");
                     }
                     else if (cleanPath.Equals("Bear") && !expDelivered)
                     {
                         expDelivered = true;
                         toSpawnObject.animalID = 2;
-                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(27);
+                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.bearExp);
                         EventHandler eventHd = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-                        eventHd.SetExtraXP("+" + 27 + "XP");
+                        eventHd.SetExtraXP("+" + Constants.bearExp + "XP");
                     }
                     else if (cleanPath.Equals("Zebra") && !expDelivered)
                     {
                         expDelivered = true;
                         toSpawnObject.animalID = 3;
-                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(17);
+                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.zebraExp);
                         EventHandler eventHd = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-                        eventHd.SetExtraXP("+" + 17 + "XP");
+                        eventHd.SetExtraXP("+" + Constants.zebraExp + "XP");
                     }
                     else if (cleanPath.Equals("Buffalo") && !expDelivered)
                     {
                         expDelivered = true;
                         toSpawnObject.animalID = 4;
-                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(22);
+                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.buffaloExp);
                         EventHandler eventHd = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-                        eventHd.SetExtraXP("+" + 22 + "XP");
+                        eventHd.SetExtraXP("+" + Constants.buffaloExp + "XP");
                     }
                     else if (cleanPath.Equals("Rhino") && !expDelivered)
                     {
                         expDelivered = true;
                         toSpawnObject.animalID = 12;
-                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(47);
+                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.rhinoExp);
                         EventHandler eventHd = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-                        eventHd.SetExtraXP("+" + 47 + "XP");
+                        eventHd.SetExtraXP("+" + Constants.rhinoExp + "XP");
                     }
                     else if (cleanPath.Equals("Elephant") && !expDelivered)
                     {
                         expDelivered = true;
                         toSpawnObject.animalID = 13;
-                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(42);
+                        GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.elephantExp);
                         EventHandler eventHd = GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-                        eventHd.SetExtraXP("+" + 42 + "XP");
+                        eventHd.SetExtraXP("+" + Constants.elephantExp + "XP");
                     }
 
 
@@ -607,15 +607,15 @@ public class Type1NPCAnimalController : MonoBehaviour
 
             if (animalObject.name.Contains("Rhino"))
             {
-                GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(rhinoBaseAttack + 1.5f * PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + UserPrefs.questIterations * 5);
+                GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(rhinoBaseAttack + Constants.animalAttackUpgradeFactor * PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + UserPrefs.questIterations * Constants.questIterationDamageFactor);
             }
             else if (animalObject.name.Contains("Elephant"))
             {
-                GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(elephantBaseAttack + 1.5f * PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + UserPrefs.questIterations * 5);
+                GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(elephantBaseAttack + Constants.animalAttackUpgradeFactor * PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + UserPrefs.questIterations * Constants.questIterationDamageFactor);
             }
             else
             {
-                GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(animalBaseAttack + 1.5f * PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + UserPrefs.questIterations * 5);
+                GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease(animalBaseAttack + Constants.animalAttackUpgradeFactor * PreviewLabs.PlayerPrefs.GetInt("currentExpLevel") + UserPrefs.questIterations * Constants.questIterationDamageFactor);
             }
             
             player.GetComponent<PlayerController>().hitTime = Time.time;

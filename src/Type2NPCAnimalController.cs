@@ -359,8 +359,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
 	void death() {
 		if(!isDead) {
 			EventHandler eventHandlerScript=GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-			eventHandlerScript.SetExtraScore("+"+5.ToString()+"$");
-			UserPrefs.totalCoins+=5;
+			eventHandlerScript.SetExtraScore("+"+Constants.type2KillCoins.ToString()+"$");
+			UserPrefs.totalCoins+=Constants.type2KillCoins;
 										
 			isDead=true;
 			deathAnimation();
@@ -383,11 +383,11 @@ public class Type2NPCAnimalController : MonoBehaviour {
 		if(!isEaten) {
 			GameObject eventHandlerObj=GameObject.FindGameObjectWithTag("Attack");
 			EventHandler eventHandlerScript=eventHandlerObj.GetComponent<EventHandler>();
-			eventHandlerScript.SetExtraScore("+"+3.ToString()+"$");
+			eventHandlerScript.SetExtraScore("+"+Constants.type2EatCoins.ToString()+"$");
 
-			UserPrefs.totalCoins+=3;
-			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(5);
-			eventHandlerScript.SetExtraXP("+"+5.ToString()+"XP");
+			UserPrefs.totalCoins+=Constants.type2EatCoins;
+			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.type2EatXP);
+			eventHandlerScript.SetExtraXP("+"+Constants.type2EatXP.ToString()+"XP");
 						
 			isEaten=true;
 
@@ -432,7 +432,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
 	
 	public void deliverAttackType2() {
 		if(Vector3.Distance(player.transform.position,transform.position)<3f) {
-			GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease((animalBaseAttack+1.5f*PreviewLabs.PlayerPrefs.GetInt("currentExpLevel"))+UserPrefs.questIterations*5);
+			GameObject.Find("Attack1").GetComponent<EventHandler>().healthDecrease((animalBaseAttack+Constants.animalAttackUpgradeFactor*PreviewLabs.PlayerPrefs.GetInt("currentExpLevel"))+UserPrefs.questIterations*Constants.questIterationDamageFactor);
 			player.GetComponent<PlayerController>().hitTime=Time.time;
 			
 			if(attackCount>0) {
@@ -466,51 +466,51 @@ public class Type2NPCAnimalController : MonoBehaviour {
 			if(killedPrey.Equals("Fox") && !expDelivered) {
 				expDelivered=true;
 				toSpawnObject.animalID=5;
-				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(14);
+				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.foxExp);
 				
 				GameObject eventHandlerObj=GameObject.FindGameObjectWithTag("Attack");
 				EventHandler eventHandlerScript=eventHandlerObj.GetComponent<EventHandler>();
-				eventHandlerScript.SetExtraXP("+"+14+"XP");
+				eventHandlerScript.SetExtraXP("+"+Constants.foxExp+"XP");
 				
 			}
 			else if(killedPrey.Equals("Anaconda") && !expDelivered) {
 				expDelivered=true;
 				toSpawnObject.animalID=6;
-				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(18);
+				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.snakeExp);
 				
 				GameObject eventHandlerObj=GameObject.FindGameObjectWithTag("Attack");
 				EventHandler eventHandlerScript=eventHandlerObj.GetComponent<EventHandler>();
-				eventHandlerScript.SetExtraXP("+"+18+"XP");
+				eventHandlerScript.SetExtraXP("+"+Constants.snakeExp+"XP");
 				
 			}
 			else if(killedPrey.Equals("Deer") && !expDelivered) {
 				expDelivered=true;
 				toSpawnObject.animalID=7;
-				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(11);
+				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.deerExp);
 				
 				GameObject eventHandlerObj=GameObject.FindGameObjectWithTag("Attack");
 				EventHandler eventHandlerScript=eventHandlerObj.GetComponent<EventHandler>();
-				eventHandlerScript.SetExtraXP("+"+11+"XP");
+				eventHandlerScript.SetExtraXP("+"+Constants.deerExp+"XP");
 				
 			}
 			else if(killedPrey.Equals("WildCat") && !expDelivered) {
 				expDelivered=true;
 				toSpawnObject.animalID=8;
-				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(9);
+				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.wildCatExp);
 				
 				GameObject eventHandlerObj=GameObject.FindGameObjectWithTag("Attack");
 				EventHandler eventHandlerScript=eventHandlerObj.GetComponent<EventHandler>();
-				eventHandlerScript.SetExtraXP("+"+9+"XP");
+				eventHandlerScript.SetExtraXP("+"+Constants.wildCatExp+"XP");
 				
 			}
 			else if(killedPrey.Equals("Wolf") && !expDelivered) {
 				expDelivered=true;
 				toSpawnObject.animalID=9;
-				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(24);
+				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.wolfExp);
 				
 				GameObject eventHandlerObj=GameObject.FindGameObjectWithTag("Attack");
 				EventHandler eventHandlerScript=eventHandlerObj.GetComponent<EventHandler>();
-				eventHandlerScript.SetExtraXP("+"+24+"XP");
+				eventHandlerScript.SetExtraXP("+"+Constants.wolfExp+"XP");
 				
 			}
 		}		

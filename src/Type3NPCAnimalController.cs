@@ -244,9 +244,9 @@ public class Type3NPCAnimalController : MonoBehaviour {
 	void death() {
 		if(!isDead) {
 		EventHandler eventHandlerScript=GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-		eventHandlerScript.SetExtraScore("+"+3.ToString()+"$");
+		eventHandlerScript.SetExtraScore("+"+Constants.type3KillCoins.ToString()+"$");
 
-		UserPrefs.totalCoins+=3;
+		UserPrefs.totalCoins+=Constants.type3KillCoins;
 
 		
 			QuestManager manage=GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>();
@@ -268,11 +268,11 @@ public class Type3NPCAnimalController : MonoBehaviour {
 	void dissolveBody() {
 		if(!isEaten) {
 			EventHandler eventHandlerScript=GameObject.FindGameObjectWithTag("Attack").GetComponent<EventHandler>();
-			eventHandlerScript.SetExtraScore("+"+2.ToString()+"$");
+			eventHandlerScript.SetExtraScore("+"+Constants.type3EatCoins.ToString()+"$");
 
-			UserPrefs.totalCoins+=2;
-			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(3);
-			eventHandlerScript.SetExtraXP("+"+3.ToString()+"XP");
+			UserPrefs.totalCoins+=Constants.type3EatCoins;
+			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.type3EatXP);
+			eventHandlerScript.SetExtraXP("+"+Constants.type3EatXP.ToString()+"XP");
 						
 			isEaten=true;
 
@@ -302,21 +302,21 @@ public class Type3NPCAnimalController : MonoBehaviour {
 			if(killedPrey.Equals("Hare") && !expDelivered) {
 				expDelivered=true;
 				toSpawnObject.animalID=10;
-				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(8);
+				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.hareExp);
 				
 				GameObject eventHandlerObj=GameObject.FindGameObjectWithTag("Attack");
 				EventHandler eventHandlerScript=eventHandlerObj.GetComponent<EventHandler>();
-				eventHandlerScript.SetExtraXP("+"+8+"XP");
+				eventHandlerScript.SetExtraXP("+"+Constants.hareExp+"XP");
 				
 			}
 			else if(killedPrey.Equals("Rat") && !expDelivered) {
 				expDelivered=true;
 				toSpawnObject.animalID=11;
-				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(3);
+				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(Constants.ratExp);
 				
 				GameObject eventHandlerObj=GameObject.FindGameObjectWithTag("Attack");
 				EventHandler eventHandlerScript=eventHandlerObj.GetComponent<EventHandler>();
-				eventHandlerScript.SetExtraXP("+"+3+"XP");
+				eventHandlerScript.SetExtraXP("+"+Constants.ratExp+"XP");
 				
 			}
 		}
