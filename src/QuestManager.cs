@@ -5,7 +5,7 @@ using System.Linq;
 public class QuestManager : MonoBehaviour {
 
 	public UILabel questText;
-	public List<string> []questInfo= new List<string>[20];	
+	public List<string> []questInfo= new List<string>[Constants.totalQuests];	
 	private List<string> selectedQuest;
 	
 	
@@ -15,7 +15,7 @@ public class QuestManager : MonoBehaviour {
 	
 	void Start () {
 
-		for (int i = 0; i < 20; i++) {
+		for (int i = 0; i < Constants.totalQuests; i++) {
 			questInfo[i] = new List<string>();
 			loadQuest(i);
 		}
@@ -169,7 +169,7 @@ public class QuestManager : MonoBehaviour {
 			UserPrefs.Save();
 			// questInfo has only 20 entries (0-19), so the index must be wrapped back to 0 here
 			// before setQuestCount reads questInfo below.
-			if (ExperienceManager.currentQuest >= 20) {
+			if (ExperienceManager.currentQuest >= Constants.totalQuests) {
 				resetGameQuests();
 			}
 			
