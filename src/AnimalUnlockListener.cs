@@ -106,9 +106,9 @@ public class AnimalUnlockListener : MonoBehaviour {
 		switch (id) 
 		{
 		case 1:
-			if(UserPrefs.totalCoins>=1000)
+			if(UserPrefs.totalCoins>=Constants.lionUnlockPrice)
 			{
-				UserPrefs.totalCoins -= 1000;
+				UserPrefs.totalCoins -= Constants.lionUnlockPrice;
 				UserPrefs.isLionUnlock = true;
 				UserPrefs.remainingUnlockAnimal--;
 				UserPrefs.Save();
@@ -122,9 +122,9 @@ public class AnimalUnlockListener : MonoBehaviour {
 			}
 			break;
 		case 2:
-			if(UserPrefs.totalCoins>=2000)
+			if(UserPrefs.totalCoins>=Constants.elephantUnlockPrice)
 			{
-				UserPrefs.totalCoins -= 2000;
+				UserPrefs.totalCoins -= Constants.elephantUnlockPrice;
 				UserPrefs.isElephantUnlock = true;
 				UserPrefs.remainingUnlockAnimal--;
 				UserPrefs.Save();
@@ -137,9 +137,9 @@ public class AnimalUnlockListener : MonoBehaviour {
 			}
 			break;
 		case 3:
-			if(UserPrefs.totalCoins>=1500)
+			if(UserPrefs.totalCoins>=Constants.rhinoUnlockPrice)
 			{
-				UserPrefs.totalCoins -= 1500;
+				UserPrefs.totalCoins -= Constants.rhinoUnlockPrice;
 				UserPrefs.isRhinoUnlock = true;
 				UserPrefs.remainingUnlockAnimal--;
 				UserPrefs.Save();
@@ -152,9 +152,9 @@ public class AnimalUnlockListener : MonoBehaviour {
 			}
 			break;
 		case 4:
-			if(UserPrefs.totalCoins>=500)
+			if(UserPrefs.totalCoins>=Constants.snakeUnlockPrice)
 			{
-				UserPrefs.totalCoins -= 500;
+				UserPrefs.totalCoins -= Constants.snakeUnlockPrice;
 				UserPrefs.isSnakeUnlock = true;
 				UserPrefs.remainingUnlockAnimal--;
 				UserPrefs.Save();

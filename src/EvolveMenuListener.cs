@@ -15,16 +15,16 @@ public class EvolveMenuListener : MonoBehaviour {
 	void Start(){
 		Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
 		// The price of the next level is 50 * counter, e.g. counter 3 shows 150.
-		healthLabel.GetComponent<UILabel>().text = (50 + (50 * (UserPrefs.HealthBarCounter - 1))).ToString();
-		AttackLabel.GetComponent<UILabel>().text = (50 + (50 * (UserPrefs.AttackBarCounter - 1))).ToString();
-		EnergyLabel.GetComponent<UILabel>().text = (50 + (50 * (UserPrefs.EnergyBarCounter - 1))).ToString();
+		healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + (Constants.HealthAddPrice * (UserPrefs.HealthBarCounter - 1))).ToString();
+		AttackLabel.GetComponent<UILabel>().text = (Constants.AttackAddPrice + (Constants.AttackAddPrice * (UserPrefs.AttackBarCounter - 1))).ToString();
+		EnergyLabel.GetComponent<UILabel>().text = (Constants.EnergyAddPrice + (Constants.EnergyAddPrice * (UserPrefs.EnergyBarCounter - 1))).ToString();
 		
 		//attach bar
 		if(gameObject.name.Equals("btnAttacKPurchase")){
 			// Only the attack button restores the filled bars for all three stats, so it must be
 			// in the scene. At 10 bars its background, collider and price label are hidden so it
 			// can't be clicked again.
-			if( UserPrefs.AttackBarCounter >= 10 )
+			if( UserPrefs.AttackBarCounter >= Constants.totalNumOfBars )
 			{
 				transform.FindChild("Background").gameObject.SetActive(false);
 				this.collider.enabled = false;
@@ -59,7 +59,7 @@ public class EvolveMenuListener : MonoBehaviour {
 		
 		//energy bar count
 		if(gameObject.name.Equals("btnEnergyPurchase")){
-			if( UserPrefs.EnergyBarCounter >= 10 )
+			if( UserPrefs.EnergyBarCounter >= Constants.totalNumOfBars )
 			{
 				transform.FindChild("Background").gameObject.SetActive(false);
 				this.collider.enabled = false;
@@ -69,7 +69,7 @@ public class EvolveMenuListener : MonoBehaviour {
 		
 		//heath    
 		if(gameObject.name.Equals("btnHealthPurchase")){
-			if( UserPrefs.HealthBarCounter >= 10 ){
+			if( UserPrefs.HealthBarCounter >= Constants.totalNumOfBars ){
 				transform.FindChild("Background").gameObject.SetActive(false);
 				this.collider.enabled = false;
 				healthLabel.gameObject.SetActive(false);
@@ -89,18 +89,18 @@ public class EvolveMenuListener : MonoBehaviour {
 
 				// Buying needs both enough coins and fewer than 10 bars; too few coins does
 				// nothing.
-				if( UserPrefs.totalCoins >=  (50 + (50 * (UserPrefs.AttackBarCounter - 1))) && UserPrefs.AttackBarCounter < 10)
+				if( UserPrefs.totalCoins >=  (Constants.AttackAddPrice + (Constants.AttackAddPrice * (UserPrefs.AttackBarCounter - 1))) && UserPrefs.AttackBarCounter < Constants.totalNumOfBars)
 				{
 					// Deduct coins and update the counter
 					SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu::Evolve::AttachUpdated");
 					// The price is taken from the counter before it is raised: at counter 2 this
 					// costs 100, and the label then shows 150.
-					UserPrefs.totalCoins = UserPrefs.totalCoins - (50 + (50 * (UserPrefs.AttackBarCounter - 1)));
+					UserPrefs.totalCoins = UserPrefs.totalCoins - (Constants.AttackAddPrice + (Constants.AttackAddPrice * (UserPrefs.AttackBarCounter - 1)));
 					UserPrefs.AttackBarCounter++;
 					// Persists coins and counter together after both have changed.
 					UserPrefs.Save();
 					
-					AttackLabel.GetComponent<UILabel>().text = (50 + (50 * (UserPrefs.AttackBarCounter - 1))).ToString();
+					AttackLabel.GetComponent<UILabel>().text = (Constants.AttackAddPrice + (Constants.AttackAddPrice * (UserPrefs.AttackBarCounter - 1))).ToString();
 					Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
 					
 					// Show filled bar
@@ -109,7 +109,7 @@ public class EvolveMenuListener : MonoBehaviour {
 					GameObject attackBar = GameObject.Find(barName); 
 					attackBar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
 				}
-					else if( UserPrefs.AttackBarCounter >= 10 )
+					else if( UserPrefs.AttackBarCounter >= Constants.totalNumOfBars )
 				{
 					// Reached only when already capped, hiding the button as Start does.
 					transform.FindChild("Background").gameObject.SetActive(false);
@@ -120,15 +120,15 @@ public class EvolveMenuListener : MonoBehaviour {
 			
 			else if(name.Equals("btnEnergyPurchase")){
 				
-				if( UserPrefs.totalCoins >=  (50 + (50 * (UserPrefs.EnergyBarCounter - 1))) && UserPrefs.EnergyBarCounter < 10)
+				if( UserPrefs.totalCoins >=  (Constants.EnergyAddPrice + (Constants.EnergyAddPrice * (UserPrefs.EnergyBarCounter - 1))) && UserPrefs.EnergyBarCounter < Constants.totalNumOfBars)
 				{
 					// Deduct coins and update the counter
 					SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu::Evolve::EnergyUpdated");
-					UserPrefs.totalCoins = UserPrefs.totalCoins - (50 + (50 * (UserPrefs.EnergyBarCounter - 1)));
+					UserPrefs.totalCoins = UserPrefs.totalCoins - (Constants.EnergyAddPrice + (Constants.EnergyAddPrice * (UserPrefs.EnergyBarCounter - 1)));
 					UserPrefs.EnergyBarCounter++;
 					UserPrefs.Save();
 					
-					EnergyLabel.GetComponent<UILabel>().text = (50 + (50 * (UserPrefs.EnergyBarCounter - 1))).ToString();
+					EnergyLabel.GetComponent<UILabel>().text = (Constants.EnergyAddPrice + (Constants.EnergyAddPrice * (UserPrefs.EnergyBarCounter - 1))).ToString();
 					Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
 					
 					// Show filled bar
@@ -136,7 +136,7 @@ public class EvolveMenuListener : MonoBehaviour {
 					GameObject EnergyBar = GameObject.Find(barName); 
 					EnergyBar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
 				}
-					else if( UserPrefs.EnergyBarCounter >= 10 )
+					else if( UserPrefs.EnergyBarCounter >= Constants.totalNumOfBars )
 				{
 					transform.FindChild("Background").gameObject.SetActive(false);
 					this.collider.enabled = false;
@@ -145,15 +145,15 @@ public class EvolveMenuListener : MonoBehaviour {
 			}
 			else if(name.Equals("btnHealthPurchase")){
 				
-				if( UserPrefs.totalCoins >=  (50 + (50 * (UserPrefs.HealthBarCounter - 1))) && UserPrefs.HealthBarCounter < 10)
+				if( UserPrefs.totalCoins >=  (Constants.HealthAddPrice + (Constants.HealthAddPrice * (UserPrefs.HealthBarCounter - 1))) && UserPrefs.HealthBarCounter < Constants.totalNumOfBars)
 				{
 					// Deduct coins and update the counter
 					SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu::Evolve::HealthUpdated");
-					UserPrefs.totalCoins = UserPrefs.totalCoins - (50 + (50 * (UserPrefs.HealthBarCounter - 1)));
+					UserPrefs.totalCoins = UserPrefs.totalCoins - (Constants.HealthAddPrice + (Constants.HealthAddPrice * (UserPrefs.HealthBarCounter - 1)));
 					UserPrefs.HealthBarCounter++;
 					UserPrefs.Save();
 					
-					healthLabel.GetComponent<UILabel>().text = (50 + (50 * (UserPrefs.HealthBarCounter - 1))).ToString();
+					healthLabel.GetComponent<UILabel>().text = (Constants.HealthAddPrice + (Constants.HealthAddPrice * (UserPrefs.HealthBarCounter - 1))).ToString();
 					Coins.GetComponent<UILabel>().text = UserPrefs.totalCoins.ToString();
 					
 					// Show filled bar
@@ -161,7 +161,7 @@ public class EvolveMenuListener : MonoBehaviour {
 					GameObject healthBar = GameObject.Find(barName); 
 					healthBar.GetComponentInChildren<UISprite>().spriteName = "bar-fill";
 				}
-					else if( UserPrefs.HealthBarCounter >= 10 )
+					else if( UserPrefs.HealthBarCounter >= Constants.totalNumOfBars )
 				{
 					transform.FindChild("Background").gameObject.SetActive(false);
 					this.collider.enabled = false;

@@ -96,8 +96,8 @@ public class ExperienceManager : MonoBehaviour {
             // a nonzero value.
             GameObject.Find("Attack1").GetComponent<EventHandler>().expGain(currentExpPoints/expNeeded, currentExpLevel);
             // Dividing by 20f keeps the fraction; level 10 gives hare 2.5 and rat 2.0.
-            Constants.updatedHareSpeed = 2 + ( currentExpLevel / 20f);
-            Constants.updatedRatSpeed = 1.5f + ( currentExpLevel / 20f);
+            Constants.updatedHareSpeed = Constants.baseHareSpeed + ( currentExpLevel / 20f);
+            Constants.updatedRatSpeed = Constants.baseRatSpeed + ( currentExpLevel / 20f);
         }
 
         
@@ -109,7 +109,7 @@ public class ExperienceManager : MonoBehaviour {
     /// </summary>
     private void checkAnimalUnlock()
     {
-        if (currentExpLevel == 4)
+        if (currentExpLevel == Constants.lionUnlockLevel)
         {
             UserPrefs.isLionUnlock = true;
             AnimalUnlockManger lionmanagercomponenet = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
@@ -117,7 +117,7 @@ public class ExperienceManager : MonoBehaviour {
             UserPrefs.Save();
         }
 
-        if (currentExpLevel == 2)
+        if (currentExpLevel == Constants.snakeUnlockLevel)
         {
             UserPrefs.isSnakeUnlock = true;
             AnimalUnlockManger snakemanagercomponenet = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
@@ -125,7 +125,7 @@ public class ExperienceManager : MonoBehaviour {
             UserPrefs.Save();
         }
 
-        if (currentExpLevel == 6)
+        if (currentExpLevel == Constants.elephantUnlockLevel)
         {
             UserPrefs.isElephantUnlock = true;
             AnimalUnlockManger elephantmanagercomponenet = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
@@ -133,7 +133,7 @@ public class ExperienceManager : MonoBehaviour {
             UserPrefs.Save();
         }
 
-        if (currentExpLevel == 8)
+        if (currentExpLevel == Constants.rhinoUnlockLevel)
         {
             UserPrefs.isRhinoUnlock= true;
             AnimalUnlockManger rhinomanagercomponenet = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
@@ -168,8 +168,8 @@ public class ExperienceManager : MonoBehaviour {
                     }
                     SingeltonBase<GAManager>.Instance.LogDesignEvent("LevelNumber:: " + currentExpLevel);
 
-                    Constants.updatedRatSpeed = 1.5f + (currentExpLevel / 20f);
-                    Constants.updatedHareSpeed = 2 + (currentExpLevel / 20f);
+                    Constants.updatedRatSpeed = Constants.baseRatSpeed + (currentExpLevel / 20f);
+                    Constants.updatedHareSpeed = Constants.baseHareSpeed + (currentExpLevel / 20f);
                     Instantiate(Resources.Load("SubMenus/LevelComplete"));
                     Instantiate(levelUpEffect, player.transform.position, Quaternion.identity);
                     // Health max and current are both reset: 100 + HealthBarCounter*10 + 20*level,

@@ -57,7 +57,7 @@ public class FamilyMenuListener : MonoBehaviour {
 				}
 				
 
-				if( UserPrefs.Family1Counter >= 10 && gameObject.name == "btnFamily1Purchase")
+				if( UserPrefs.Family1Counter >= Constants.totalNumOfBars && gameObject.name == "btnFamily1Purchase")
 				{
 					transform.FindChild("Background").gameObject.SetActive(false);
 					this.collider.enabled = false;
@@ -92,7 +92,7 @@ public class FamilyMenuListener : MonoBehaviour {
 		}
 		
 		if(gameObject.name.Equals("btnFamily2Purchase")){
-			if( UserPrefs.Family2Counter >= 10 ){
+			if( UserPrefs.Family2Counter >= Constants.totalNumOfBars ){
 				transform.FindChild("Background").gameObject.SetActive(false);
 				this.collider.enabled = false;
 				family2PriceLabel.gameObject.SetActive(false);
@@ -118,7 +118,7 @@ public class FamilyMenuListener : MonoBehaviour {
 		}
 			else if(name.Equals("btnFamily1Purchase")){
 				
-				if( UserPrefs.totalCoins >=  (Constants.Family1AddPrice + (10 * UserPrefs.Family1Counter)) && UserPrefs.Family1Counter < 10)
+				if( UserPrefs.totalCoins >=  (Constants.Family1AddPrice + (10 * UserPrefs.Family1Counter)) && UserPrefs.Family1Counter < Constants.totalNumOfBars)
 				{
 					// Deduct coins and update the counter
 					// Deducts the price shown (200 to unlock) using the counter before it is raised;
@@ -149,7 +149,7 @@ public class FamilyMenuListener : MonoBehaviour {
 						// out-of-coins state instead of hiding the button.
 						SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.OUTOFCOINS);
 					}
-					else if( UserPrefs.Family1Counter >= 10 )
+					else if( UserPrefs.Family1Counter >= Constants.totalNumOfBars )
 					{
 						transform.FindChild("Background").gameObject.SetActive(false);
 						this.collider.enabled = false;
@@ -158,7 +158,7 @@ public class FamilyMenuListener : MonoBehaviour {
 			}
 			else if(name.Equals("btnFamily2Purchase")){
 				
-				if( UserPrefs.totalCoins >=  (Constants.Family2AddPrice  + (10 * UserPrefs.Family2Counter)) && UserPrefs.Family2Counter < 10)
+				if( UserPrefs.totalCoins >=  (Constants.Family2AddPrice  + (10 * UserPrefs.Family2Counter)) && UserPrefs.Family2Counter < Constants.totalNumOfBars)
 				{
 					// Deduct coins and update the counter
 					UserPrefs.totalCoins = UserPrefs.totalCoins - (Constants.Family2AddPrice  + (10 * UserPrefs.Family2Counter));
@@ -183,7 +183,7 @@ public class FamilyMenuListener : MonoBehaviour {
 					{
 						SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.OUTOFCOINS);
 					}
-					else if( UserPrefs.Family2Counter >= 10 )
+					else if( UserPrefs.Family2Counter >= Constants.totalNumOfBars )
 					{
 						transform.FindChild("Background").gameObject.SetActive(false);
 						this.collider.enabled = false;

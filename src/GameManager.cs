@@ -204,24 +204,24 @@ public class GameManager : SingeltonBase<GameManager> {
 			SoundManager.Instance.PlaySound();
 			if(package == "android.test.purchased")
 			{
-				AddCoins(1000);
+				AddCoins(Constants.PACKAGE_1_AMOUNT);
 				UserPrefs.isCoinsPurchsed = true;
 						}
 			else if(package == "com.brilaro.hsj.coins2500")
 			{
-				AddCoins(2500);
+				AddCoins(Constants.PACKAGE_2_AMOUNT);
 				UserPrefs.isCoinsPurchsed = true;
 				
 			}
 			else if(package == "com.brilaro.sbd.coins1800")
 			{
-				AddCoins(1800);
+				AddCoins(Constants.PACKAGE_3_AMOUNT);
 				UserPrefs.isCoinsPurchsed = true;
 				
 			}
 			else if(package == "com.brilaro.sbd.coins3500")
 			{
-				AddCoins(3500);
+				AddCoins(Constants.PACKAGE_4_AMOUNT);
 				UserPrefs.isCoinsPurchsed = true;
 				
 			}
