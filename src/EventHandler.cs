@@ -201,7 +201,7 @@ public class EventHandler : MonoBehaviour {
 
     public void SetExtraScore(string str) {
         CoinsWonPanel.gameObject.GetComponent<UIPanel> ().alpha = 1;
-        CoinsWon.GetComponent<UILabel>().text = str.ToString();
+        CoinsWon.GetComponent<UILabel>().text = str;
         TweenAlpha.Begin (CoinsWon.GetComponent<UILabel> ().gameObject, 1f, 0f);
         iTween.MoveTo (CoinsWon.gameObject, iTween.Hash ("position", new Vector3 (CoinsWon.gameObject.transform.localPosition.x, CoinsWon.gameObject.transform.localPosition.y + .25f, CoinsWon.gameObject.transform.localPosition.z), "time", 3, "islocal", true));
 
@@ -217,7 +217,7 @@ public class EventHandler : MonoBehaviour {
 
     public void SetExtraXP(string str) {
         XPWonPanel.gameObject.GetComponent<UIPanel> ().alpha = 1;
-        XPWon.GetComponent<UILabel>().text = str.ToString();
+        XPWon.GetComponent<UILabel>().text = str;
         TweenAlpha.Begin (XPWon.GetComponent<UILabel> ().gameObject, 1f, 0f);
         iTween.MoveTo (XPWon.gameObject, iTween.Hash ("position", new Vector3 (XPWon.gameObject.transform.localPosition.x, XPWon.gameObject.transform.localPosition.y + .25f, XPWon.gameObject.transform.localPosition.z), "time", 3, "islocal", true));
 

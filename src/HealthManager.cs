@@ -29,30 +29,30 @@ public class HealthManager : MonoBehaviour {
 			{
 				if(attackFrom == 0)
 				{
-					barXScale = 1f/(type1AnimalHealth/( (playerBaseAttack + (float)UserPrefs.AttackBarCounter*1f + PreviewLabs.PlayerPrefs.GetInt("currentExpLevel"))));
+					barXScale = 1f/(type1AnimalHealth/( (playerBaseAttack + UserPrefs.AttackBarCounter*1f + PreviewLabs.PlayerPrefs.GetInt("currentExpLevel"))));
 				}
 				else if (supportChildID == 1)
 				{
-					barXScale = 1f / (type1AnimalHealth / (supportBaseAttack + (float)UserPrefs.Family1Counter));
+					barXScale = 1f / (type1AnimalHealth / (supportBaseAttack + UserPrefs.Family1Counter));
 							}
 				else if (supportChildID == 2)
 				{
-					barXScale = 1f / (type1AnimalHealth / (supportBaseAttack + (float)UserPrefs.Family2Counter));
+					barXScale = 1f / (type1AnimalHealth / (supportBaseAttack + UserPrefs.Family2Counter));
 				}
 			}
 			else if(enemy.tag == "Type2Animal")
 			{
 				if(attackFrom == 0)
 				{
-					barXScale = 1f/(type2AnimalHealth/( (playerBaseAttack + (float)UserPrefs.AttackBarCounter*1f + PreviewLabs.PlayerPrefs.GetInt("currentExpLevel"))));
+					barXScale = 1f/(type2AnimalHealth/( (playerBaseAttack + UserPrefs.AttackBarCounter*1f + PreviewLabs.PlayerPrefs.GetInt("currentExpLevel"))));
 				}
 				else if (supportChildID == 1)
 				{
-					barXScale = 1f/(type2AnimalHealth/( (supportBaseAttack + (float)UserPrefs.Family1Counter)));
+					barXScale = 1f/(type2AnimalHealth/( (supportBaseAttack + UserPrefs.Family1Counter)));
 				}
 				else if (supportChildID == 2)
 				{
-					barXScale = 1f/(type2AnimalHealth/( (supportBaseAttack + (float)UserPrefs.Family2Counter )));
+					barXScale = 1f/(type2AnimalHealth/( (supportBaseAttack + UserPrefs.Family2Counter )));
 				}
 			}
 			else if(enemy.tag == "Type3Animal")

@@ -229,7 +229,7 @@ public class Type2NPCAnimalController : MonoBehaviour {
     void attackPlayer() {
         lookAtPlayer(attackTurnSpeed);
 		
-		if(!animalAnim.GetBool("IsAttack") && !isAttack && !isAttack) {
+		if(!animalAnim.GetBool("IsAttack") && !isAttack) {
         	attackAnimation();
 		}		
 	}
