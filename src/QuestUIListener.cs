@@ -30,12 +30,10 @@ public class QuestUIListener : MonoBehaviour {
 		GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().loadQuest();
 		// currentQuest is zero-based, so the displayed number adds one. For example, currentQuest
 		// 4 shows "Quest: 5 / totalQuests".
-		int tempQuest = ExperienceManager.currentQuest+1;
-		lbl_questNumber.GetComponent<UILabel>().text = "Quest: " + tempQuest + " / " + Constants.totalQuests;
+		lbl_questNumber.GetComponent<UILabel>().text = "Quest: " + (ExperienceManager.currentQuest+1) + " / " + Constants.totalQuests;
 		// The reward rises 10 XP per quest: currentQuest 0 gives 10 XP, and currentQuest 19 gives
 		// 200 XP.
-		int temp  = 10*(ExperienceManager.currentQuest+1);
-		lbl_reward.GetComponent<UILabel>().text =  "Reward:  " + temp +" XP";
+		lbl_reward.GetComponent<UILabel>().text =  "Reward:  " + 10*(ExperienceManager.currentQuest+1) +" XP";
 		setUIComponents();
 	}
 	
@@ -294,10 +292,8 @@ public class QuestUIListener : MonoBehaviour {
 
 		NGUITools.SetActive(panel_nextQuest,true);
 		TweenAlpha.Begin(lbl_nextQuest.GetComponent<UILabel>().gameObject,1,2);
-		int temp  = 10*(ExperienceManager.currentQuest+1);
-		lbl_reward.GetComponent<UILabel>().text =  "Reward:  " + temp +" XP";
-		int tempQuest = ExperienceManager.currentQuest+1;
-		lbl_questNumber.GetComponent<UILabel>().text = "Quest: " + tempQuest + " / " + Constants.totalQuests;
+		lbl_reward.GetComponent<UILabel>().text =  "Reward:  " + 10*(ExperienceManager.currentQuest+1) +" XP";
+		lbl_questNumber.GetComponent<UILabel>().text = "Quest: " + (ExperienceManager.currentQuest+1) + " / " + Constants.totalQuests;
 		ratCount=0;
 		hareCount=0;
 		anacondaCount=0;
