@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AnimalUnlockListener : MonoBehaviour {
 
-	AnimalUnlockManger ani;
+	AnimalUnlockManger animalUnlockManager;
 	UILabel levelNumber;
 
 	public GameObject showSprites;
@@ -29,7 +29,7 @@ public class AnimalUnlockListener : MonoBehaviour {
 		// Objects tagged "LevelNumber" and "Manager" must exist when Start runs, or these lookups
 		// throw.
 		levelNumber = GameObject.FindWithTag("LevelNumber").GetComponent<UILabel>();
-		ani = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
+		animalUnlockManager = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
 		Constants.currentUnlockAnimalId = 4;
 		ShowDetail(4);
 
@@ -113,7 +113,7 @@ public class AnimalUnlockListener : MonoBehaviour {
 				UserPrefs.remainingUnlockAnimal--;
 				UserPrefs.Save();
 				levelNumber.text = UserPrefs.remainingUnlockAnimal.ToString();
-				ani.ActivateLion();
+				animalUnlockManager.ActivateLion();
 				ShowDetail(1);
 			}
 			else
@@ -129,7 +129,7 @@ public class AnimalUnlockListener : MonoBehaviour {
 				UserPrefs.remainingUnlockAnimal--;
 				UserPrefs.Save();
 				levelNumber.text = UserPrefs.remainingUnlockAnimal.ToString();
-				ani.ActivateElephant();
+				animalUnlockManager.ActivateElephant();
 				ShowDetail(2);
 			}else
 			{
@@ -144,7 +144,7 @@ public class AnimalUnlockListener : MonoBehaviour {
 				UserPrefs.remainingUnlockAnimal--;
 				UserPrefs.Save();
 				levelNumber.text = UserPrefs.remainingUnlockAnimal.ToString();
-				ani.ActivateRhino();
+				animalUnlockManager.ActivateRhino();
 				ShowDetail(3);
 			}else
 			{
@@ -159,7 +159,7 @@ public class AnimalUnlockListener : MonoBehaviour {
 				UserPrefs.remainingUnlockAnimal--;
 				UserPrefs.Save();
 				levelNumber.text = UserPrefs.remainingUnlockAnimal.ToString();
-				ani.ActivateSnake();
+				animalUnlockManager.ActivateSnake();
 				ShowDetail(4);
 			}else
 			{

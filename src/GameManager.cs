@@ -299,10 +299,10 @@ public class GameManager : SingeltonBase<GameManager> {
         GameObject.FindGameObjectWithTag("Thumb").SendMessage("AddTime", time, SendMessageOptions.RequireReceiver);
     }
 	
-	public void ShowTime(int price)
+	public void ShowTime(int time)
 	{
 		Debug.Log("asdjfhasdjkfaksfhjkasdhf");
-		GameObject.FindGameObjectWithTag("TimerText").SendMessage("ScaledTimerText", price , SendMessageOptions.RequireReceiver);
+		GameObject.FindGameObjectWithTag("TimerText").SendMessage("ScaledTimerText", time , SendMessageOptions.RequireReceiver);
     }
 	
 }

@@ -366,9 +366,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
 			deathAnimation();
 	        GameObject.FindWithTag("Manager").GetComponent<HealthManager>().hideHealthBar(transform);
 			GameObject.FindWithTag("EatProgressBar").GetComponent<UISlider>().sliderValue=1f;
-	        GameObject questLook=GameObject.FindGameObjectWithTag("MainCamera");
-	        QuestManager manage=questLook.GetComponent<QuestManager>();
-	        manage.updateQuest(animalObject.name);
+	        QuestManager questManager=GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>();
+	        questManager.updateQuest(animalObject.name);
 		}
 	}
 	
@@ -569,8 +568,8 @@ public class Type2NPCAnimalController : MonoBehaviour {
 	
 	void instantiateVenomEffect() {
 		if(gameObject.name.Contains("Anaconda")) {
-			Transform push=gameObject.transform.FindChild("SpitPos");
-			GameObject venomEffect=(GameObject)Instantiate(Resources.Load("VenomEffect"),push.position,push.rotation);
+			Transform spitPos=gameObject.transform.FindChild("SpitPos");
+			GameObject venomEffect=(GameObject)Instantiate(Resources.Load("VenomEffect"),spitPos.position,spitPos.rotation);
 			Destroy(venomEffect,0.6f);
 		}
 	}	

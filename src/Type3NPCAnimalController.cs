@@ -249,8 +249,8 @@ public class Type3NPCAnimalController : MonoBehaviour {
 		UserPrefs.totalCoins+=Constants.type3KillCoins;
 
 		
-			QuestManager manage=GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>();
-			manage.updateQuest(gameObject.name);
+			QuestManager questManager=GameObject.FindGameObjectWithTag("MainCamera").GetComponent<QuestManager>();
+			questManager.updateQuest(gameObject.name);
 		}
 		
 		isDead=true;
@@ -281,12 +281,12 @@ public class Type3NPCAnimalController : MonoBehaviour {
 		}
 	}
 	
-    public void getHit(int attackFrom,int childSupportID) {
+    public void getHit(int attackFrom,int supportChildID) {
 		if(attackFrom==0) {
-        	GameObject.FindWithTag("Manager").GetComponent<HealthManager>().reduceHealth(gameObject,attackFrom,childSupportID);
+        	GameObject.FindWithTag("Manager").GetComponent<HealthManager>().reduceHealth(gameObject,attackFrom,supportChildID);
 		}
 		else if(attackFrom==1) {
-        	GameObject.FindWithTag("Manager").GetComponent<HealthManager>().reduceHealth(gameObject,attackFrom,childSupportID);
+        	GameObject.FindWithTag("Manager").GetComponent<HealthManager>().reduceHealth(gameObject,attackFrom,supportChildID);
 		}
 		
         if(GetComponentInChildren<UISlider>().sliderValue<1f/50f) {

@@ -26,14 +26,14 @@ public class WaterEffect : MonoBehaviour {
 			
 			if(transform.Find("SprayPos")!=null){
 				
-				GameObject graph =    (GameObject)Instantiate(Resources.Load("SteamSpray"),transform.Find("SprayPos").position,Quaternion.identity);
+				GameObject steamSpray =    (GameObject)Instantiate(Resources.Load("SteamSpray"),transform.Find("SprayPos").position,Quaternion.identity);
 				
 				// Removing SprayPos makes later player hits find nothing, so steam spawns only
 				// once per object.
 				Destroy(transform.Find("SprayPos").gameObject);
 				
 				// The spawned spray is removed after five seconds.
-				Destroy (graph,5.0f);
+				Destroy (steamSpray,5.0f);
 				
 			}
 			

@@ -23,8 +23,8 @@ namespace Prime31
             {
                 Debug.Log("btnTweet Clicked");
 
-                SocialManager _facebookManager = GameObject.FindGameObjectWithTag("SocialManager").GetComponent<SocialManager>();
-                if (_facebookManager.TwitterIsLogedIn())
+                SocialManager socialManager = GameObject.FindGameObjectWithTag("SocialManager").GetComponent<SocialManager>();
+                if (socialManager.TwitterIsLogedIn())
                 {
                     // This stops a second popup from opening on a repeated tap.
                     if(GameObject.FindGameObjectWithTag("TweetPopup") == null)
@@ -49,7 +49,7 @@ namespace Prime31
                 {
                     // When the user is not logged in, no popup opens and the audio state is left
                     // as it is.
-                    _facebookManager.TwitterLogin();
+                    socialManager.TwitterLogin();
                 }
 
             }
@@ -58,8 +58,8 @@ namespace Prime31
                 Debug.Log("btnPostTweet Clicked");
                 // This needs the popup opened by btnTwitter to still exist under the TweetPopup
                 // tag, or GetComponent runs on null.
-                SocialManagerLocalize _facebookManager = GameObject.FindGameObjectWithTag("TweetPopup").GetComponent<SocialManagerLocalize>();
-                _facebookManager.postTweet();
+                SocialManagerLocalize socialManager = GameObject.FindGameObjectWithTag("TweetPopup").GetComponent<SocialManagerLocalize>();
+                socialManager.postTweet();
                 if (UserPrefs.isSound)
                 {
                     SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
@@ -74,8 +74,8 @@ namespace Prime31
             else if (this.name.Equals("btnCancelTweet"))
             {
                 Debug.Log("btnCancelTweet Clicked");
-                SocialManagerLocalize _facebookManager = GameObject.FindGameObjectWithTag("TweetPopup").GetComponent<SocialManagerLocalize>();
-                _facebookManager.hideTwitterDialogue();
+                SocialManagerLocalize socialManager = GameObject.FindGameObjectWithTag("TweetPopup").GetComponent<SocialManagerLocalize>();
+                socialManager.hideTwitterDialogue();
                 if (UserPrefs.isSound)
                 {
                     SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);
