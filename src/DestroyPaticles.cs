@@ -8,13 +8,13 @@ public class DestroyPaticles : MonoBehaviour {
 	}
 	
 /// <summary>
-/// The string passed to Invoke must match the method name desroy exactly.
+/// The string passed to Invoke must match the method name destroy exactly.
 /// </summary>
 void DestroyEffect() {
-		Invoke ("desroy", 1f);
+		Invoke ("destroy", 1f);
 	}
 
-	void desroy() {
+	void destroy() {
 		Destroy (gameObject);
 	}
 }

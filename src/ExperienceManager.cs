@@ -112,32 +112,32 @@ public class ExperienceManager : MonoBehaviour {
         if (currentExpLevel == Constants.lionUnlockLevel)
         {
             UserPrefs.isLionUnlock = true;
-            AnimalUnlockManger lionmanagercomponenet = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
-            lionmanagercomponenet.ActivateLion();
+            AnimalUnlockManger lionManagerComponent = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
+            lionManagerComponent.ActivateLion();
             UserPrefs.Save();
         }
 
         if (currentExpLevel == Constants.snakeUnlockLevel)
         {
             UserPrefs.isSnakeUnlock = true;
-            AnimalUnlockManger snakemanagercomponenet = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
-            snakemanagercomponenet.ActivateSnake();
+            AnimalUnlockManger snakeManagerComponent = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
+            snakeManagerComponent.ActivateSnake();
             UserPrefs.Save();
         }
 
         if (currentExpLevel == Constants.elephantUnlockLevel)
         {
             UserPrefs.isElephantUnlock = true;
-            AnimalUnlockManger elephantmanagercomponenet = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
-            elephantmanagercomponenet.ActivateElephant();
+            AnimalUnlockManger elephantManagerComponent = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
+            elephantManagerComponent.ActivateElephant();
             UserPrefs.Save();
         }
 
         if (currentExpLevel == Constants.rhinoUnlockLevel)
         {
             UserPrefs.isRhinoUnlock= true;
-            AnimalUnlockManger rhinomanagercomponenet = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
-            rhinomanagercomponenet.ActivateRhino();
+            AnimalUnlockManger rhinoManagerComponent = GameObject.FindGameObjectWithTag("Manager").GetComponent<AnimalUnlockManger>();
+            rhinoManagerComponent.ActivateRhino();
             UserPrefs.Save();
         }
     }

@@ -18,11 +18,11 @@ public class Test : MonoBehaviour {
 
 	void FixedUpdate () {
 		if (isLerp) {
-			lerpCalulcate ();
+			lerpCalculate ();
 		}
 	}
 
-	private float lerpCalulcate () {
+	private float lerpCalculate () {
 		float timeElapsed = Time.time - lerpStartingTime;
 		float percentage = timeElapsed / timeToReduceSpeed;
 		float worldSpeed = Mathf.Lerp (1, 0, percentage);
