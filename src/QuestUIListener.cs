@@ -18,12 +18,12 @@ public class QuestUIListener : MonoBehaviour {
 	public UIPanel panel_1,panel_2,panel_3;
 	public int ratCount, hareCount, anacondaCount,wildCatCount,foxCount,deerCount,wolfCount,lionCount,lionessCount,bearCount,zebraCount,buffaloCount,carrionCount,beehiveCount;
 	private bool isBlink;
-	private bool fadeHealth;
+	private bool fadePanel;
 	private bool stopBlink;
 	// Use this for initialization
 	void Start () {
 		isBlink = false;
-		fadeHealth = false;
+		fadePanel = false;
 		stopBlink = false;
 		// loadQuest must run before currentQuest is read. Otherwise the number and reward are
 		// built from whatever value the static held before.
@@ -39,8 +39,8 @@ public class QuestUIListener : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Each blink cycle takes one second. The panel drops to 0.5 alpha here, ResetFadeHealth
-		// restores 1 after 0.5 s, and SetFadeHealth re-arms after another 0.5 s. StopBlinking ends
+		// Each blink cycle takes one second. The panel drops to 0.5 alpha here, ResetFadePanel
+		// restores 1 after 0.5 s, and SetFadePanel re-arms after another 0.5 s. StopBlinking ends
 		// the run after 5 s.
 		if(isBlink)
 		{
@@ -50,28 +50,28 @@ public class QuestUIListener : MonoBehaviour {
 				Invoke("StopBlinking",5f);
 				stopBlink = true;
 			}
-			// The fadeHealth flag stops a new fade Invoke from being scheduled on every frame
+			// The fadePanel flag stops a new fade Invoke from being scheduled on every frame
 			// while one is pending.
-			if(!fadeHealth)
+			if(!fadePanel)
 			{
 				gameObject.GetComponent<UIPanel>().alpha = 0.5f;
-				fadeHealth = true;
-				Invoke("ResetFadeHealth", 0.5f);
+				fadePanel = true;
+				Invoke("ResetFadePanel", 0.5f);
 			}
 		}
 	}
-	void ResetFadeHealth()
+	void ResetFadePanel()
 	{
 		gameObject.GetComponent<UIPanel>().alpha = 1f;
-		Invoke("SetFadeHealth",0.5f);
+		Invoke("SetFadePanel",0.5f);
 	}
-	void SetFadeHealth()
+	void SetFadePanel()
 	{
-		fadeHealth = false;
+		fadePanel = false;
 	}
 	void StopBlinking()
 	{
-		// A ResetFadeHealth that is already queued still runs after this, so the panel always ends
+		// A ResetFadePanel that is already queued still runs after this, so the panel always ends
 		// back at alpha 1.
 		isBlink = false;
 		stopBlink = false;

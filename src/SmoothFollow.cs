@@ -26,7 +26,7 @@ public class SmoothFollow : MonoBehaviour {
 	/// and minFactor 10, the floor is 0.02 and the slider target is reset to 0.2/9, about 0.022.
 	/// </summary>
 	public static int minFactor = 10;
-	private Transform deer;
+	private Transform escapeTarget;
 	//JoyStick
 	private bool checkJoyStick;
 	private EasyMobileJoystick mobileJoyStick;
@@ -148,7 +148,7 @@ public class SmoothFollow : MonoBehaviour {
 		}else{
 			// After SetEscapeCamera, the camera looks at the given object while still following
 			// the target.
-			transform.LookAt(deer);
+			transform.LookAt(escapeTarget);
 		}
 	}
 
@@ -281,7 +281,7 @@ public class SmoothFollow : MonoBehaviour {
 
 	public void SetEscapeCamera(GameObject obj){
 		stopLookAt = true;
-		deer = obj.transform;
+		escapeTarget = obj.transform;
 	}
 
 	/// <summary>
